@@ -1,0 +1,14 @@
+using VELRALIX;
+
+namespace VELRALIX
+{
+	/// <summary>
+	/// Plain class with no fields or behaviour.
+	/// </summary>
+	public class TriggeredEvents
+	{
+		public TriggeredEvents ()
+		{
+		}
+	}
+}
