@@ -213,7 +213,7 @@ namespace VELRALIX
                 if (GetComponent<Openable>() != null)
                 {
                     OpenableStates currentState = GetComponent<Openable>().OpenableState;
-                    if (currentState == OpenableStates.Opened)
+                    if (currentState == OpenableStates.Open)
                     {
                         exit = true;
                         if (!allowedActions.Contains(ActorActions.Exit))

@@ -56,6 +56,33 @@ namespace VELRALIX
         Custom
     }
 
+    public enum OpenableStates
+    {
+        Open,
+        Closed,
+        Locked
+    }
+
+    public enum SwitchStates
+    {
+        On,
+        Off,
+        Jammed,
+        Broken
+    }
+
+    public enum InputType
+    {
+        Keyboard,
+        Mouse,
+        KeyboardAndMouse
+    }
+
+    public enum ActorEmotions
+    {
+        normal
+    }
+
     /// <summary>
     /// Describes the Game's path locations, both in built games and in the editor
     /// </summary>
