@@ -74,6 +74,8 @@ public class JukeBox : BaseBehaviour
     {
         State = "Playing";
         clipPlayingIndex = songIndex;
+        audioSource.clip = musicCollection[clipPlayingIndex];
+        audioSource.Play();
         StartCoroutine(IPlayJukeBox());
         yield return new WaitForSeconds(0.1f);
     }

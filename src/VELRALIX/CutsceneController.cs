@@ -72,4 +72,29 @@ namespace VELRALIX
 		public abstract IEnumerator IBegin();
 		public abstract IEnumerator IEnd();
 	}
+	//-----------------------------------------------------------------
+	// CutSceneEventAction
+	//-----------------------------------------------------------------
+	/// <summary>
+	/// Waits its start delay, runs one GameEvent to its end, then waits its end delay.
+	/// </summary>
+	[Serializable]
+	public class CutSceneEventAction : CutSceneAction
+	{
+		public GameEvent gameEvent;
+
+		public override IEnumerator IBegin()
+		{
+			yield return new WaitForSeconds(startDelay);
+			started = true;
+			yield return CutsceneController.ii.StartCoroutine(gameEvent.IExecute());
+			yield return CutsceneController.ii.StartCoroutine(IEnd());
+		}
+
+		public override IEnumerator IEnd()
+		{
+			yield return new WaitForSeconds(endDelay);
+			ended = true;
+		}
+	}
 }

@@ -119,10 +119,12 @@ namespace VELRALIX
 				break;
 			case examineType.LinearThenLastText:
                 _speech = ExamineLinear();
+                countExaminations();
                 break;
 			case examineType.LinearThenRandomText: 
 
                 _speech = ExamineLinearThenRandom();
+                countExaminations();
 				break;
 			case examineType.RandomText:
 			_speech = ExamineRandom();
@@ -141,6 +143,10 @@ namespace VELRALIX
 			break;
 			}
 
+            if (_speech != string.Empty)
+            {
+                yield return StartCoroutine(Player.ii.ISay(_speech));
+            }
             // Hosted on CutsceneController rather than on this component.
             yield return CutsceneController.ii.StartCoroutine(Player.ii.SetEmotion(ActorEmotions.normal));
             yield return new WaitForSeconds(.01f);

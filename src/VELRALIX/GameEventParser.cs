@@ -2505,7 +2505,7 @@ namespace VELRALIX
 
 
 
-                QuestStart evt = new QuestStart();
+                QuestEnd evt = new QuestEnd();
 
                 evt.quest = splittedParameters[0];
 

@@ -28,6 +28,7 @@ namespace VELRALIX
             openableModule.OpenableState = OpenableStates.Closed;
             // Called after each state change.
             interactiveObject.FindModules();
+            yield return StartCoroutine(openableModule.ExecuteAfterUnlockingActions());
             yield return new WaitForSeconds(0.01f);
         }
 

@@ -28,7 +28,7 @@ namespace VELRALIX
                 }
                 if(e.Action == _event.triggerAction)
                 {
-                    _event.Execute();
+                    StartCoroutine(_event.IExecute());
                 }
             }
         }

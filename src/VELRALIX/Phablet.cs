@@ -68,12 +68,15 @@ namespace VELRALIX
 
       // A new datalog has been received, open it!
       Message<OnDatalogReceived>.Add(AddDataLog);
+
+      Message<OnQuestAdded>.Add(AddQuest);
     }
 
     private void OnDisable()
     {
       Message<OnPMReceived>.Remove(AddPM);
       Message<OnDatalogReceived>.Remove(AddDataLog);
+      Message<OnQuestAdded>.Remove(AddQuest);
     }
 
     #endregion

@@ -112,13 +112,13 @@ public class Quest
     }
 	
 	/// <summary>
-	/// Case-insensitive match, and DCName must not be null. Any other name, including "Properties",
-	/// returns Properties.
+	/// Case-insensitive match, and DCName must not be null. "Fullfilled" is the name the script
+	/// parser passes. Any other name, including "Properties", returns Properties.
 	/// </summary>
 	public DataContainer GetDataContainer(string DCName) {
 		if (DCName.ToUpper() == "CONDITIONS")
 			return Conditions;
-		else if (DCName.ToUpper() == "FULLFILLEDCONDITIONS")
+		else if (DCName.ToUpper() == "FULLFILLEDCONDITIONS" || DCName.ToUpper() == "FULLFILLED")
 			return FullfilledConditions;
 		
 		return Properties;

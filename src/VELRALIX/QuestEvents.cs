@@ -84,9 +84,6 @@ namespace VELRALIX{
 
 		}
 		
-		/// <summary>
-		/// For this class the work happens in Execute. IExecute only waits 0.1 s.
-		/// </summary>
 		public override void Execute()
 		{
 			QuestManager.ii.GetQuest(quest).End();
@@ -95,6 +92,7 @@ namespace VELRALIX{
 
 		public override IEnumerator IExecute()
 		{
+			Execute();
 			yield return new WaitForSeconds(0.1f);
 		}
 	}

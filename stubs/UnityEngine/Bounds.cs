@@ -1,0 +1,25 @@
+// Stand-in for Unity's Bounds: an axis-aligned box given by center and size.
+namespace UnityEngine
+{
+	public struct Bounds
+	{
+		public Vector3 center;
+		public Vector3 size;
+
+		public Bounds(Vector3 center, Vector3 size)
+		{
+			this.center = center;
+			this.size = size;
+		}
+
+		public Vector3 extents { get { return size * 0.5f; } }
+		public Vector3 min { get { return center - extents; } }
+		public Vector3 max { get { return center + extents; } }
+
+		public bool Contains(Vector3 point)
+		{
+			Vector3 lo = min, hi = max;
+			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
+		}
+	}
+}
