@@ -143,12 +143,14 @@ public static class Scene
 		return go;
 	}
 
-	/// <summary>A room object: a sprite and a box collider of the given size.</summary>
-	static GameObject Obj(string name, GameObject parent, float x, float y, float w, float h)
+	/// <summary>A room object: a sprite and a box collider of the given size, and an InteractiveObject unless it is an actor.</summary>
+	static GameObject Obj(string name, GameObject parent, float x, float y, float w, float h, bool actor = false)
 	{
 		GameObject go = Make(name, parent, x, y);
 		go.AddComponent<SpriteRenderer>().sprite = new Sprite(name, w, h);
 		go.AddComponent<BoxCollider2D>().size = new Vector2(w, h);
+		if (!actor)
+			go.AddComponent<InteractiveObject>();
 		return go;
 	}
 
@@ -259,6 +261,7 @@ public static class Scene
 		{
 			int n = i;
 			Button b = MakeButton("Action" + i, popup.panel, () => { ActionsPopup.ii.OnButtonClicked(n); ActionsPopup.ii.GetClickedAction(n); });
+			b.image.sprite = null;
 			b.gameObject.AddComponent<PointerRelay>().Set(() => ActionsPopup.ii.OnButtonEnter(n), () => ActionsPopup.ii.OnButtonExit(n));
 			popup.buttons[i] = b;
 			popup.PopUpButtonsList.Add(new ActionsPopup.PopUpButtons { buttonIndex = i, buttonObject = b });
@@ -276,8 +279,10 @@ public static class Scene
 			Button frame = MakeButton("Slot" + i, slot, () => Inventory.ii.OpenSlotPopUp(n));
 			Image item = Picture("Slot" + i + "Item", frame.gameObject, null);
 			item.enabled = false;
-			MakeButton("Slot" + i + "Examine", frame.gameObject, () => Inventory.ii.ExamineItem(n));
-			MakeButton("Slot" + i + "Combine", frame.gameObject, () => Inventory.ii.CombineItem(n));
+			// The slot's popup buttons sit below the slot until it is raised; their art is not listed.
+			MakeButton("Slot" + i + "Examine", frame.gameObject, () => Inventory.ii.ExamineItem(n)).image.sprite = null;
+			MakeButton("Slot" + i + "Combine", frame.gameObject, () => Inventory.ii.CombineItem(n)).image.sprite = null;
+			frame.image.sprite = null;
 			inv.slots.Add(new Inventory.InventorySlot { parent = slot, slotGameObject = frame.gameObject, itemSpriteGO = item.gameObject });
 		}
 		c = MakeCanvas("PopoverCanvas", false).gameObject;
@@ -478,7 +483,6 @@ public static class Scene
 		Examinable desk = Obj("Desk", r, 0, -2.65f, 3, 1.3f).AddComponent<Examinable>();
 		desk.examineText = new[] { "My desk. Tidy, for once.", "Still tidy.", "I should stop staring at my desk." };
 		desk.GetComponent<InteractiveObject>().obstacle = true;
-		desk.GetComponent<InteractiveObject>().spriteRenderer = desk.GetComponent<SpriteRenderer>();
 
 		Openable drawer = Obj("Drawer", r, -3, -2.5f, 0.8f, 0.8f).AddComponent<Openable>();
 		drawer.OpenableState = OpenableStates.Closed;
@@ -489,8 +493,13 @@ public static class Scene
 		cabinet.OpenableState = OpenableStates.Locked;
 		cabinet.OnLockedEvents.Add(Line("The cabinet is locked."));
 		cabinet.OnOpenEvents.Add(Line("Empty. Someone got here first."));
-		cabinet.GetComponent<Lockable>();
 		cabinet.gameObject.AddComponent<Lockable>();
+		// The popup offers an openable only Exit or a locked Open, so these open and close with one click.
+		foreach (Openable o in new[] { drawer, cabinet })
+		{
+			o.interactiveObject.interactionMode = InteractionMode.OneClick;
+			o.interactiveObject.OneClickAction = ActorActions.Open;
+		}
 
 		GameObject key = Obj("Key", r, -5.5f, -3.6f, 0.5f, 0.3f);
 		key.AddComponent<Examinable>().examineText = new[] { "A small brass key." };
@@ -569,7 +578,7 @@ public static class Scene
 
 	static void BuildActors(Room room)
 	{
-		GameObject go = Make("Player", room.gameObject, -6, -3);
+		GameObject go = Make("Player", root, -6, -3);
 		Player player = go.AddComponent<Player>();
 		player.Name = "me";
 		player.bodyAnimator = go.AddComponent<Animator>();
@@ -589,7 +598,7 @@ public static class Scene
 		mouth.AddComponent<ActorMouthController>();
 		player.room = room;
 
-		GameObject ed = Obj("Editor", room.gameObject, 3, -3, 1, 2.5f);
+		GameObject ed = Obj("Editor", room.gameObject, 3, -3, 1, 2.5f, true);
 		ed.GetComponent<BoxCollider2D>().offset = new Vector2(0, 1.25f);
 		NPC editor = ed.AddComponent<NPC>();
 		editor.canBeTalked = true;

@@ -1,5 +1,7 @@
 // Stand-ins for Unity's UnityAction and UnityEvent: listeners called by Invoke in the order added.
 using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine.Events
 {
@@ -8,28 +10,32 @@ namespace UnityEngine.Events
 	public delegate void UnityAction<T0>(T0 arg0);
 
 	/// <summary>
-	/// The listeners are one delegate, so a copy made by Instantiate starts with the original's
-	/// listeners and keeps its own from then on.
+	/// Listeners added at run time are kept outside the event's fields, so a copy made by
+	/// Instantiate starts without them, as in Unity.
 	/// </summary>
 	[Serializable]
 	public class UnityEvent
 	{
-		UnityAction calls;
+		static readonly ConditionalWeakTable<UnityEvent, List<UnityAction>> table = new ConditionalWeakTable<UnityEvent, List<UnityAction>>();
 
-		public void AddListener(UnityAction call) { calls += call; }
-		public void RemoveListener(UnityAction call) { calls -= call; }
-		public void RemoveAllListeners() { calls = null; }
-		public void Invoke() { if (calls != null) calls(); }
+		List<UnityAction> calls { get { return table.GetOrCreateValue(this); } }
+
+		public void AddListener(UnityAction call) { calls.Add(call); }
+		public void RemoveListener(UnityAction call) { calls.Remove(call); }
+		public void RemoveAllListeners() { calls.Clear(); }
+		public void Invoke() { foreach (UnityAction call in calls.ToArray()) call(); }
 	}
 
 	[Serializable]
 	public abstract class UnityEvent<T0>
 	{
-		UnityAction<T0> calls;
+		static readonly ConditionalWeakTable<UnityEvent<T0>, List<UnityAction<T0>>> table = new ConditionalWeakTable<UnityEvent<T0>, List<UnityAction<T0>>>();
 
-		public void AddListener(UnityAction<T0> call) { calls += call; }
-		public void RemoveListener(UnityAction<T0> call) { calls -= call; }
-		public void RemoveAllListeners() { calls = null; }
-		public void Invoke(T0 arg0) { if (calls != null) calls(arg0); }
+		List<UnityAction<T0>> calls { get { return table.GetOrCreateValue(this); } }
+
+		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
+		public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
+		public void RemoveAllListeners() { calls.Clear(); }
+		public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in calls.ToArray()) call(arg0); }
 	}
 }

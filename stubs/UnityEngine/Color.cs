@@ -22,10 +22,8 @@ namespace UnityEngine
 		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
 		public static Color white { get { return new Color(1f, 1f, 1f); } }
-		public static Color black { get { return new Color(0f, 0f, 0f); } }
 		public static Color red { get { return new Color(1f, 0f, 0f); } }
 		public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 	}
 
 	[Serializable]

@@ -19,14 +19,14 @@ namespace UnityEngine
 		public Color color = Color.white;
 
 		/// <summary>
-		/// The sprite's bounds moved to the object's position and scaled by its local scale.
+		/// The sprite's bounds moved to the object's position and scaled by its world scale.
 		/// </summary>
 		public override Bounds bounds
 		{
 			get
 			{
 				if (sprite == null) return base.bounds;
-				Vector3 s = transform.localScale, c = sprite.bounds.center, z = sprite.bounds.size;
+				Vector3 s = transform.lossyScale, c = sprite.bounds.center, z = sprite.bounds.size;
 				return new Bounds(transform.position + new Vector3(c.x * s.x, c.y * s.y, c.z * s.z),
 					new Vector3(System.Math.Abs(z.x * s.x), System.Math.Abs(z.y * s.y), System.Math.Abs(z.z * s.z)));
 			}
