@@ -117,9 +117,10 @@ namespace VELRALIX
 			{
 				points.Add(node.worldPosition);
 			}
-			// When the walk ends on the target's node, it ends exactly on the target.
+			// When the walk ends on the target's node and the target is on the floor, it ends exactly on
+			// the target (a target off the grid gives its nearest edge node).
 			VELRALIX_Node last = grid.path.Count > 0 ? grid.path[grid.path.Count - 1] : grid.GetNodeFromWorldPoint(transform.position);
-			if(last == grid.GetNodeFromWorldPoint(target))
+			if(last == grid.GetNodeFromWorldPoint(target) && grid.GetComponent<PolygonCollider2D>().OverlapPoint(target))
 			{
 				if(points.Count > 0)
 				{

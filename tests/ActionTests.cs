@@ -1,0 +1,322 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using VELRALIX;
+using Xunit;
+
+/// <summary>
+/// The player's part for the action tests: clicks on objects, popup buttons, keys, lines said.
+/// </summary>
+static class ActionTestsHelp
+{
+	/// <summary>Builds the scene and plays the opening until the player has control.</summary>
+	public static void Start()
+	{
+		Harness.Build();
+		Harness.Run(9f);
+	}
+
+	public static string Said => ActorSpeech.ii.ActorSpeechTextUI.text;
+
+	public static void PointAt(Vector2 p)
+	{
+		Input.SetMousePosition(Camera.main.WorldToScreenPoint(p));
+	}
+
+	public static void Click()
+	{
+		Input.SetMouseButton(0, true);
+		Harness.Run(Harness.Step);
+		Input.SetMouseButton(0, false);
+		Harness.Run(Harness.Step);
+	}
+
+	public static void Click(string name)
+	{
+		PointAt(Scene.Get<Collider2D>(name).bounds.center);
+		Click();
+	}
+
+	/// <summary>Clicks the shown popup button of that action (its idle sprite is named after it).</summary>
+	public static void Choose(string action)
+	{
+		ActionsPopup.ii.buttons.First(b => b.isActiveAndEnabled && b.image.sprite != null && b.image.sprite.name == action + "_idle").onClick.Invoke();
+	}
+
+	/// <summary>Clicks the object, picks the action in its popup and gives what the player says then.</summary>
+	public static string Do(string obj, string action)
+	{
+		Click(obj);
+		Choose(action);
+		Harness.Run(0.3f);
+		return Said;
+	}
+
+	/// <summary>A click skips the line being said; the action then ends.</summary>
+	public static void Skip()
+	{
+		Click();
+		Harness.Run(0.5f);
+	}
+
+	public static void Key(KeyCode key, float seconds = 0.1f)
+	{
+		Input.SetKey(key, true);
+		Harness.Run(seconds);
+		Input.SetKey(key, false);
+		Harness.Run(Harness.Step);
+	}
+
+	public static void RunScript(string text)
+	{
+		new Script { useFile = false, scriptText = text, callerAction = RoomManager.ii.ActiveRoom }.Begin();
+	}
+
+	public static void TakeKey()
+	{
+		Do("Key", "Take");
+		Harness.Run(4f);
+	}
+}
+
+public class ActionTests
+{
+	[Fact]
+	public void StartEntersTheActiveRoomAndEndsTheOpening()
+	{
+		ActionTestsHelp.Start();
+		Room room = Scene.Get<Room>("InterviewRoom");
+		Assert.Same(room, RoomManager.ii.ActiveRoom);
+		Assert.Equal(GameMode.Normal, GameState.ii.GAME_MODE);
+		Assert.False(GameState.ii.CUTSCENE);
+		Assert.Same(Scene.Get<VELRALIX.Grid>("InterviewRoom Walkable Area"), WalkableArea.ii.grid);
+		Assert.True(Inventory.ii.inventoryCanvas.enabled);
+		Assert.Equal("Started", QuestManager.ii.GetQuest("FindKey").State);
+	}
+
+	[Fact]
+	public void ClickOnObjectShowsItsActionsAndAButtonRunsOne()
+	{
+		ActionTestsHelp.Start();
+		ActionTestsHelp.Click("Plant");
+		Assert.True(ActionsPopup.ii.IsOpen());
+		Assert.Equal("Plant", ActionsPopup.ii.Title.text);
+		Assert.Equal(new[] { "Examine_idle", "Pick_idle" },
+			ActionsPopup.ii.buttons.Where(b => b.isActiveAndEnabled && b.image.sprite != null).Select(b => b.image.sprite.name).ToArray());
+		string said = ActionTestsHelp.Do("Plant", "Examine");
+		Assert.False(ActionsPopup.ii.IsOpen());
+		// A RandomText examinable says one of the default lines.
+		Assert.Contains(said, Defaults.ii.ExamineDefaults);
+	}
+
+	/// <summary>Issue 7.5: the text is said, and each linear kind advances its own way.</summary>
+	[Theory]
+	[InlineData(Examinable.examineType.LinearText, "A|B|A")]
+	[InlineData(Examinable.examineType.LinearThenLastText, "A|B|B")]
+	[InlineData(Examinable.examineType.LinearThenRandomText, "A|B|default")]
+	public void ExamineSaysTheTextsInTheirOrder(Examinable.examineType kind, string expected)
+	{
+		ActionTestsHelp.Start();
+		Examinable desk = Scene.Get<Examinable>("Desk");
+		desk.examineBehaviour = kind;
+		desk.examineText = new[] { "A", "B" };
+		var said = new List<string>();
+		for (int i = 0; i < 3; i++)
+		{
+			string s = ActionTestsHelp.Do("Desk", "Examine");
+			said.Add(Defaults.ii.ExamineDefaults.Contains(s) ? "default" : s);
+			ActionTestsHelp.Skip();
+		}
+		Assert.Equal(expected, string.Join("|", said));
+	}
+
+	/// <summary>A close-up and a zoom container: enter, examine the child inside, leave.</summary>
+	[Theory]
+	[InlineData("Painting", "Signature", "CloseUpClose", "Signed: V.")]
+	[InlineData("Shelf", "Book", "ZoomClose", "An atlas with my notes in the margins.")]
+	public void ExamineInsideCloseUpOrZoomThenLeave(string container, string child, string close, string text)
+	{
+		ActionTestsHelp.Start();
+		ActionTestsHelp.Do(container, "Examine");
+		Harness.Run(3f);
+		Assert.True(GameState.ii.CLOSE_UP || GameState.ii.EXAMINE_ZOOM);
+		Assert.Equal(text, ActionTestsHelp.Do(child, "Examine"));
+		ActionTestsHelp.Skip();
+		Scene.Get<UnityEngine.UI.Button>(close).onClick.Invoke();
+		Harness.Run(3f);
+		Assert.False(GameState.ii.CLOSE_UP || GameState.ii.EXAMINE_ZOOM);
+		Assert.Equal(GameMode.Normal, GameState.ii.GAME_MODE);
+	}
+
+	[Fact]
+	public void UseSwitchTogglesAndRunsItsScripts()
+	{
+		ActionTestsHelp.Start();
+		OnOffSwitch lamp = Scene.Get<OnOffSwitch>("Lamp");
+		Assert.Equal("Light!", ActionTestsHelp.Do("Lamp", "Use"));
+		ActionTestsHelp.Skip();
+		Assert.Equal(SwitchStates.On, lamp.switchState);
+		Assert.Equal("On", Scene.Get<Animator>("Lamp").currentState);
+		ActionTestsHelp.Do("Lamp", "Use");
+		Harness.Run(0.5f);
+		Assert.Equal(SwitchStates.Off, lamp.switchState);
+		Assert.Equal("Off", Scene.Get<Animator>("Lamp").currentState);
+	}
+
+	[Fact]
+	public void UseDataCubeOpensItsDatalogOnce()
+	{
+		ActionTestsHelp.Start();
+		ActionTestsHelp.Do("DataCube", "Use");
+		Harness.Run(1f);
+		Assert.True(GameState.ii.DATALOG_READER_OPEN);
+		Assert.Equal("Interview notes", Scene.Get<UnityEngine.UI.Text>("DatalogTitle").text);
+		Scene.Get<UnityEngine.UI.Button>("DatalogClose").onClick.Invoke();
+		Harness.Run(1f);
+		Assert.False(GameState.ii.DATALOG_READER_OPEN);
+		Assert.False(Scene.Get<BoxCollider2D>("DataCube").enabled);
+	}
+
+	[Fact]
+	public void LockedStaysLockedUntilUnlockedThenOpensAndCloses()
+	{
+		ActionTestsHelp.Start();
+		Openable cabinet = Scene.Get<Openable>("Cabinet");
+		ActionTestsHelp.Click("Cabinet");
+		Harness.Run(0.3f);
+		Assert.Equal("The cabinet is locked.", ActionTestsHelp.Said);
+		ActionTestsHelp.Skip();
+		Assert.Equal(OpenableStates.Locked, cabinet.OpenableState);
+		// Issue 7.6: unlocking runs the after-unlocking events.
+		cabinet.afterUnlockingEvents.Add(new Script { useFile = false, scriptText = "Click." });
+		ActionTestsHelp.RunScript("<Unlock(Cabinet)>");
+		Harness.Run(0.3f);
+		Assert.Equal("Click.", ActionTestsHelp.Said);
+		ActionTestsHelp.Skip();
+		Assert.Equal(OpenableStates.Closed, cabinet.OpenableState);
+		ActionTestsHelp.Click("Cabinet");
+		Harness.Run(0.3f);
+		Assert.Equal("Empty. Someone got here first.", ActionTestsHelp.Said);
+		ActionTestsHelp.Skip();
+		Assert.Equal(OpenableStates.Open, cabinet.OpenableState);
+		ActionTestsHelp.Click("Cabinet");
+		Harness.Run(0.5f);
+		Assert.Equal(OpenableStates.Closed, cabinet.OpenableState);
+	}
+
+	[Fact]
+	public void TakePutsTheItemInTheFirstSlot()
+	{
+		ActionTestsHelp.Start();
+		Item key = Scene.Get<Item>("Key");
+		Assert.Equal("A key!", ActionTestsHelp.Do("Key", "Take").Trim());
+		Assert.Same(key, Inventory.ii.slots[0].item);
+		Assert.True(Scene.Get<UnityEngine.UI.Image>("Slot0Item").enabled);
+		Assert.Equal("Key_inventory", Scene.Get<UnityEngine.UI.Image>("Slot0Item").sprite.name);
+		Assert.True(key.Taken);
+		Assert.Equal(Scene.Find("TemporalTrash").transform.position, key.transform.position);
+	}
+
+	[Fact]
+	public void TakeWithAFullInventoryKeepsTheItemOut()
+	{
+		ActionTestsHelp.Start();
+		foreach (Inventory.InventorySlot slot in Inventory.ii.slots)
+		{
+			slot.item = new GameObject("Junk").AddComponent<Item>();
+		}
+		Scene.Get<Item>("Key").afterTakeEvents.Clear();
+		ActionTestsHelp.Do("Key", "Take");
+		Assert.Equal("I can't carry any more objects!", ActionTestsHelp.Said);
+		Assert.DoesNotContain(Inventory.ii.slots, s => s.item == Scene.Get<Item>("Key"));
+	}
+
+	[Fact]
+	public void InventoryItemIsExaminedAndCombinedWithItsTarget()
+	{
+		ActionTestsHelp.Start();
+		ActionTestsHelp.TakeKey();
+		Scene.Get<UnityEngine.UI.Button>("Slot0").onClick.Invoke();
+		Assert.True(Inventory.ii.slots[0].isPopupOpen);
+		Scene.Get<UnityEngine.UI.Button>("Slot0Examine").onClick.Invoke();
+		Harness.Run(0.3f);
+		Assert.Equal("A small brass key.", ActionTestsHelp.Said);
+		ActionTestsHelp.Skip();
+		Scene.Get<UnityEngine.UI.Button>("Slot0").onClick.Invoke();
+		Scene.Get<UnityEngine.UI.Button>("Slot0Combine").onClick.Invoke();
+		Assert.Same(Scene.Get<Item>("Key"), Player.ii.SelectedInventoryObject);
+		ActionTestsHelp.PointAt(Scene.Get<Collider2D>("Cabinet").bounds.center);
+		Harness.Run(Harness.Step);
+		Assert.Equal("Use Key with Cabinet", HotSpotsGUI.ii.HotspotText);
+		ActionTestsHelp.Click();
+		Harness.Run(0.5f);
+		Assert.Equal("The key fits.", ActionTestsHelp.Said);
+		ActionTestsHelp.Skip();
+		Harness.Run(0.5f);
+		Assert.Equal(OpenableStates.Closed, Scene.Get<Openable>("Cabinet").OpenableState);
+		Assert.Null(Inventory.ii.slots[0].item);
+		Assert.Null(Player.ii.SelectedInventoryObject);
+	}
+
+	[Fact]
+	public void FailedCombineSaysADefaultAndKeepsTheItem()
+	{
+		ActionTestsHelp.Start();
+		ActionTestsHelp.TakeKey();
+		Scene.Get<UnityEngine.UI.Button>("Slot0").onClick.Invoke();
+		Scene.Get<UnityEngine.UI.Button>("Slot0Combine").onClick.Invoke();
+		ActionTestsHelp.Click("Plant");
+		Harness.Run(0.5f);
+		Assert.Contains(ActionTestsHelp.Said, Defaults.ii.UnUsableDefaults);
+		ActionTestsHelp.Skip();
+		Assert.Same(Scene.Get<Item>("Key"), Inventory.ii.slots[0].item);
+		Assert.Null(Player.ii.SelectedInventoryObject);
+	}
+
+	/// <summary>Issue 7.4: the opened door that is an exit offers Exit; taking it fades to the other room.</summary>
+	[Fact]
+	public void OpenedDoorOffersExitToTheOtherRoom()
+	{
+		ActionTestsHelp.Start();
+		ActionTestsHelp.RunScript("<Unlock(Door)>");
+		Harness.Run(0.5f);
+		Controls.ii.inputType = InputType.Keyboard;
+		Player.ii.transform.position = new Vector3(7.5f, -3f, 0);
+		Harness.Run(Harness.Step);
+		ActionTestsHelp.Key(KeyCode.O);
+		Harness.Run(0.5f);
+		Assert.Equal(OpenableStates.Open, Scene.Get<Openable>("Door").OpenableState);
+		Controls.ii.inputType = InputType.KeyboardAndMouse;
+		ActionTestsHelp.Click("Door");
+		ActionTestsHelp.Choose("Exit");
+		float darkest = 0;
+		for (int i = 0; i < 60; i++)
+		{
+			Harness.Run(Harness.Step);
+			darkest = System.Math.Max(darkest, CameraEffects.ii.overlay.alpha);
+		}
+		Assert.Equal(1f, darkest);
+		Assert.Equal(0f, CameraEffects.ii.overlay.alpha);
+		Assert.Same(Scene.Get<Room>("FinalRoom"), RoomManager.ii.ActiveRoom);
+		Assert.Equal(40f, Camera.main.transform.position.x);
+		Assert.InRange(Player.ii.transform.position.x, 30f, 50f);
+	}
+
+	/// <summary>The line shows as a subtitle in the speaker's colour with the mouth talking; a click ends it.</summary>
+	[Fact]
+	public void SpeakingShowsSubtitleAndMovesTheMouthUntilSkipped()
+	{
+		ActionTestsHelp.Start();
+		Animator mouth = Scene.Get<Animator>("PlayerMouth");
+		Player.ii.SetSpeechColor(Color.red);
+		Assert.Equal("My desk. Tidy, for once.", ActionTestsHelp.Do("Desk", "Examine"));
+		Assert.True(ActorSpeech.ii.ActorSpeechTextUI.enabled);
+		Assert.Equal(Color.red, ActorSpeech.ii.ActorSpeechTextUI.color);
+		Assert.Equal("Default", mouth.currentState);
+		Assert.True(Player.ii.TALKING);
+		ActionTestsHelp.Skip();
+		Assert.Equal("", ActionTestsHelp.Said);
+		Assert.Equal("REST", mouth.currentState);
+		Assert.False(Player.ii.TALKING);
+	}
+}

@@ -1,0 +1,149 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using VELRALIX;
+using Xunit;
+
+/// <summary>
+/// Jobs 13 quests, 14 datalogs and 17 settings, and the data rules they rest on.
+/// </summary>
+public class DataTests
+{
+	const string SettingsFile = "Assets/Resources/Settings/Settings.txt";
+
+	[Fact]
+	public void QuestStartsIsListedOnThePhabletAndCompletesWhenTheKeyIsTaken()
+	{
+		Harness.Build();
+		Quest q = QuestManager.ii.GetQuest("FindKey");
+		Assert.Equal("Inactive", q.State);
+		Harness.Run(9);
+		Assert.Equal("Started", q.State);
+		Assert.Contains(q, Phablet.ii.questList);
+		Assert.Equal("Find the key", Scene.Find("QuestList").GetComponentInChildren<Text>().text);
+
+		Program.Point("Key");
+		Program.Click();
+		Program.Button("Take");
+		Harness.Run(5);
+		Assert.True((bool)q.FullfilledConditions["KeyFound"]);
+		Assert.Equal("Completed", q.State);
+		Assert.EndsWith("I found a key.", q.Description);
+	}
+
+	[Fact]
+	public void QuestEndTagEndsTheQuest()
+	{
+		Harness.Build();
+		Harness.Run(9);
+		Program.RunScript("<QuestEnd(FindKey)>");
+		Harness.Run(0.5f);
+		Assert.Equal("Completed", QuestManager.ii.GetQuest("FindKey").State);
+	}
+
+	[Fact]
+	public void ConsoleDatalogOpensInTheReaderIsReadClosedAndListedOnThePhablet()
+	{
+		Harness.Build();
+		Assert.Equal(3, DataLogController.ii.datalogList.Count);
+		Harness.Run(9);
+		Program.Inspector("ReceiveDatalog", new[] { "0" });
+		Harness.Run(1);
+		DataLogGUI reader = DataLogGUI.ii;
+		Assert.Equal(DataLogGUI.States.open, reader.state);
+		Assert.Equal("Welcome aboard", reader.titleField.text);
+		Assert.Equal("Welcome to the newsroom.\nYour interview starts soon.", reader.bodyField.text);
+		Assert.True(DataLogController.ii.GetDatalog("LOG001").WasRead);
+		Assert.Equal("Welcome aboard", Scene.Find("DatalogList").GetComponentInChildren<Text>().text);
+
+		Program.Button("DatalogClose");
+		Harness.Run(1);
+		Assert.Equal(DataLogGUI.States.closed, reader.state);
+		Assert.False(reader.canvas.enabled);
+	}
+
+	/// <summary>The slider stores an int; closing the phablet saves it, and the next start shows or
+	/// hides the subtitles by comparing it with true.</summary>
+	[Theory]
+	[InlineData(0, false)]
+	[InlineData(1, true)]
+	public void SubtitlesSettingIsSavedOnClosingThePhabletAndReadAtTheNextStart(int value, bool shown)
+	{
+		Harness.Build();
+		byte[] original = File.ReadAllBytes(SettingsFile);
+		try
+		{
+			Assert.Equal(14, (int)GameOptions.ii.Settings["FontSize"]);
+			Assert.True(ActorSpeech.ii.ActorSpeechTextUI.enabled);
+			Program.Inspector("TogglePhablet", new string[0]);
+			Harness.Run(1);
+			Slider subtitles = Scene.Get<Slider>("SubtitlesSlider");
+			subtitles.value = 1 - value;
+			subtitles.value = value;
+			Program.Inspector("TogglePhablet", new string[0]);
+			Harness.Run(1);
+
+			Harness.Build();
+			Assert.Equal(shown, ActorSpeech.ii.ActorSpeechTextUI.enabled);
+		}
+		finally
+		{
+			File.WriteAllBytes(SettingsFile, original);
+		}
+	}
+
+	[Fact]
+	public void ParserReadsHeadersSubheadersAndTypedValuesAndSkipsAMissingFile()
+	{
+		string path = Path.GetTempFileName();
+		File.WriteAllText(path, "// note\n[A]\n#Conditions\ni\t3\nf\t1.5\nb\tTrue\ns\tThe end.\ne\n\n[B]\nx\t-2\n");
+		var seen = new List<string>();
+		try
+		{
+			QuestParser.ParseDataFile(path, h => seen.Add("[" + h + "]"), s => seen.Add("#" + s), c => { }, () => { },
+				() => seen.Add("end"), (k, v) => seen.Add(k + "=" + v.Type + ":" + v));
+		}
+		finally
+		{
+			File.Delete(path);
+		}
+		Assert.Equal(new[] { "[A]", "#Conditions", "i=INT:3", "f=FLOAT:1.5", "b=BOOL:true", "s=STRING:The end.", "e=STRING:",
+			"end", "[B]", "x=INT:-2", "end" }, seen);
+
+		QuestParser.ParseDataFile(path, h => seen.Add(h), s => seen.Add(s), c => seen.Add(c), () => seen.Add(""), () => seen.Add(""), (k, v) => seen.Add(k));
+		Assert.Equal(11, seen.Count);
+	}
+
+	/// <summary>Text read from a file or a script converts to a bool, and compares with a bool by
+	/// its truth (ActorSpeech and the quest conditions).</summary>
+	[Theory]
+	[InlineData("True", true)]
+	[InlineData("true", true)]
+	[InlineData("1", true)]
+	[InlineData("0", false)]
+	[InlineData("no", false)]
+	public void TextConvertsToABoolAndEqualsTheBoolOfItsTruth(string text, bool truth)
+	{
+		GameData data = text;
+		Assert.Equal(truth, (bool)data);
+		Assert.Equal(truth, data == (GameData)true);
+		Assert.Equal(!truth, (GameData)false == data);
+	}
+
+	[Fact]
+	public void NumbersConvertFromTextCompareByValueAndAddAnInt()
+	{
+		GameData three = "3";
+		Assert.Equal(3, (int)three);
+		Assert.Equal(1.5f, (float)(GameData)"1.5");
+		Assert.True(three == 3);
+		Assert.True(three != 4);
+		Assert.True((GameData)3 == three);
+		Assert.True((GameData)"a" != (GameData)"b");
+		GameData sum = three + 2;
+		Assert.Equal(DATA_TYPE.INT, sum.Type);
+		Assert.Equal("5", sum.ToString());
+		Assert.Equal(1, (int)(three - 2));
+	}
+}

@@ -1,0 +1,82 @@
+using UnityEngine;
+using UnityEngine.UI;
+using VELRALIX;
+using Xunit;
+
+/// <summary>
+/// The interview game (job 21): picks through the popup's Custom action, removes, the door and the ending.
+/// </summary>
+public class InterviewTests
+{
+	static void Pick(string name)
+	{
+		Program.Point(name);
+		Program.Click();
+		Program.Button("Pick");
+		Harness.Run(4);
+	}
+
+	static string Picks()
+	{
+		string s = "";
+		for (int i = 0; i < 3; i++)
+		{
+			Text t = Scene.Get<Text>("Pick" + i);
+			s += t.enabled ? t.text + ";" : "-;";
+		}
+		return s;
+	}
+
+	[Fact]
+	public void ThirdPickOpensTheDoorRemoveRelocksAndTheFinalRoomEndsTheGame()
+	{
+		Harness.Build();
+		Harness.Run(9);
+		Openable door = Scene.Get<Openable>("Door");
+		Pick("Plant");
+		Pick("Globe");
+		Assert.Equal(OpenableStates.Locked, door.OpenableState);
+		Pick("Coffee");
+		Assert.Equal("Plant;Globe;Coffee;", Picks());
+		Assert.Equal(OpenableStates.Open, door.OpenableState);
+
+		Program.Button("Remove1");
+		Harness.Run(1);
+		Assert.Equal("Plant;Coffee;-;", Picks());
+		Assert.Equal(OpenableStates.Locked, door.OpenableState);
+
+		Pick("Poster");
+		Assert.Equal(OpenableStates.Open, door.OpenableState);
+		Program.Point("Door");
+		Program.Click();
+		Program.Button("Exit");
+		Harness.Run(3);
+		Assert.Same(Scene.Get<Room>("EndingRoom"), RoomManager.ii.ActiveRoom);
+		Assert.True(Scene.Get<Canvas>("EndingCanvas").enabled);
+		string review = Scene.Get<Text>("FinalReview").text;
+		Assert.Contains("The plant shows", review);
+		Assert.Contains("The poster tells", review);
+		Assert.DoesNotContain("globe", review);
+		Assert.Equal("30", Scene.Get<Text>("Points").text);
+	}
+
+	[Fact]
+	public void APickOverThreeIsRefused()
+	{
+		Harness.Build();
+		Harness.Run(9);
+		Pick("Plant");
+		Pick("Globe");
+		Pick("Coffee");
+		Program.Point("Poster");
+		Program.Click();
+		Program.Button("Pick");
+		Harness.Run(0.5f);
+		Assert.Contains("I have all the items I need", ActorSpeech.ii.ActorSpeechTextUI.text);
+		Harness.Run(4);
+		Assert.Equal("Plant;Globe;Coffee;", Picks());
+		Assert.Equal(3, ld37.ii.SelectedObjects.Count);
+		Assert.Equal(3, (int)QuestManager.ii.questList["Game"].Properties["SelectedObjects"]);
+		Assert.Equal(OpenableStates.Open, Scene.Get<Openable>("Door").OpenableState);
+	}
+}

@@ -1,0 +1,219 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using VELRALIX;
+using VELRALIX_Plugins.DIALOG_SYSTEM;
+using Xunit;
+
+/// <summary>
+/// Dialogue, private messages, the phablet, screen effects and camera by script, small behaviours.
+/// </summary>
+public class SceneTests
+{
+	/// <summary>A fresh scene past its intro script.</summary>
+	static void Start()
+	{
+		Harness.Build();
+		Harness.Run(9);
+	}
+
+	static void Script(string text, float seconds)
+	{
+		Program.RunScript(text);
+		Harness.Run(seconds);
+	}
+
+	static float Alpha(string name)
+	{
+		return Scene.Get<CanvasGroup>(name).alpha;
+	}
+
+	[Fact]
+	public void TalkShowsChoicesRunsThePickedNodeAndAChoiceLeadingNowhereEnds()
+	{
+		Start();
+		Program.Point("Editor");
+		Program.Click();
+		Program.Button("Talk");
+		Harness.Run(5);
+		Assert.Equal(GameMode.InDialog, GameState.ii.GAME_MODE);
+		Assert.Equal("Not yet.", DialogueGUI.ii.Buttons[1].buttonText.text);
+		Program.Button("Not yet.");
+		Harness.Run(0.5f);
+		Assert.Contains("The door opens when", ActorSpeech.ii.ActorSpeechTextUI.text);
+		Harness.Run(5);
+		Assert.Null(GameState.ii.ActiveDialog);
+		Assert.Equal(GameMode.Normal, GameState.ii.GAME_MODE);
+
+		Script("<StartDialogue(Dialogue)>", 4);
+		Assert.True(DialogueGUI.ii.canvas.enabled);
+		Program.Button("Bye.");
+		Harness.Run(1);
+		Assert.False(DialogueGUI.ii.canvas.enabled);
+		Assert.Null(GameState.ii.ActiveDialog);
+		Assert.Equal(GameMode.Normal, GameState.ii.GAME_MODE);
+	}
+
+	[Fact]
+	public void PrivateMessageIsReadClosedListedInTheInboxAndItsNotifyOnlyFollowUpRuns()
+	{
+		Start();
+		var posted = new List<OnPMReceived>();
+		Message<OnPMReceived>.Add(posted.Add);
+		Script("<PM(MAIL002)>", 1);
+		Assert.Equal(PrivateMessagesGUI.State.Open, PrivateMessagesGUI.ii.state);
+		Assert.Equal("Janitor", Scene.Get<Text>("PMUser").text);
+		Program.Button("PMClose");
+		Harness.Run(1);
+		Message<OnPMReceived>.Remove(posted.Add);
+		// The follow-up MAIL003 is NOTIFYONLY: posted, but the PM screen stays closed.
+		Assert.Equal(new[] { "MAIL002", "MAIL003" }, posted.Select(p => p.ID));
+		Assert.Equal("NOTIFYONLY", posted[1].Mode);
+		Assert.Equal(PrivateMessagesGUI.State.None, PrivateMessagesGUI.ii.state);
+		Assert.False(Scene.Get<Canvas>("PMCanvas").enabled);
+
+		Program.Inspector("TogglePhablet", new string[0]);
+		Harness.Run(1);
+		Program.Button("InboxTab");
+		Program.Button("Janitor");
+		string[] shown = Scene.Find("PMMessages").GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
+		Assert.Equal(new[] { "I locked the office door. It opens once you have picked three objects." }, shown);
+	}
+
+	[Fact]
+	public void AnUnknownPMIsNotPostedOrShownAndTheScriptGoesOn()
+	{
+		Start();
+		var posted = new List<OnPMReceived>();
+		Message<OnPMReceived>.Add(posted.Add);
+		Script("<PM(NOPE)>\n<SetState(Radio, Hidden)>", 1);
+		Message<OnPMReceived>.Remove(posted.Add);
+		Assert.Empty(posted);
+		Assert.Equal(PrivateMessagesGUI.State.None, PrivateMessagesGUI.ii.state);
+		Assert.Equal(ObjectStates.Hidden, Scene.Get<InteractiveObject>("Radio").State);
+	}
+
+	[Fact]
+	public void PhabletOpensSwitchesTabsAppliesFontSlidersAndCloses()
+	{
+		Start();
+		string settings = Paths.ResourcesPath + Paths.SettingsPath;
+		string saved = File.ReadAllText(settings);
+		try
+		{
+			Program.Inspector("TogglePhablet", new string[0]);
+			Harness.Run(1);
+			Assert.Equal(PhabletGUI.States.open, PhabletGUI.ii.state);
+			Assert.True(CutsceneCamera.ii.cam.enabled);
+			Program.Button("QuestsTab");
+			Assert.Equal(1, Alpha("QuestsPanel"));
+			Program.Button("GameTab");
+			Assert.Equal(0, Alpha("QuestsPanel"));
+			Assert.Equal(1, Alpha("GamePanel"));
+			Scene.Get<Slider>("FontSizeSlider").value = 20;
+			Scene.Get<Slider>("FontTypeSlider").value = 1;
+			Assert.Equal(20, ActorSpeech.ii.ActorSpeechTextUI.fontSize);
+			Assert.Equal("Typewriter", ActorSpeech.ii.ActorSpeechTextUI.font.name);
+			Assert.Equal("Typewriter", DialogueGUI.ii.Buttons[0].buttonText.font.name);
+
+			Program.Inspector("TogglePhablet", new string[0]);
+			Harness.Run(1);
+			Assert.Equal(PhabletGUI.States.closed, PhabletGUI.ii.state);
+			Assert.False(Scene.Get<Canvas>("PhabletCanvas").enabled);
+			Assert.False(CutsceneCamera.ii.cam.enabled);
+		}
+		finally
+		{
+			File.WriteAllText(settings, saved);
+		}
+	}
+
+	[Fact]
+	public void CameraScriptsCloseOnPanZoomOverlayAndBackToDefault()
+	{
+		Start();
+		Camera cam = CutsceneCamera.ii.cam;
+		Script("<CloseOn(Globe)>\n<ShowOverlay()>", 0.3f);
+		Assert.Equal(new Vector3(4, -1.5f, 0), cam.transform.position);
+		Assert.Equal(0.25f, cam.orthographicSize);
+		Assert.True(CutsceneCamera.ii.CutscenesOverlay.enabled);
+		Script("<PanTo(Window, 2)>", 2);
+		Assert.Equal(new Vector3(6, 2.5f, 0), cam.transform.position);
+		float size = cam.orthographicSize;
+		Script("<Zoom(-5, 1)>", 1.2f);
+		Assert.True(cam.orthographicSize > size);
+		Script("<Default()>\n<HideOverlay()>", 0.5f);
+		Assert.Equal(5, cam.orthographicSize);
+		Assert.False(CutsceneCamera.ii.CutscenesOverlay.enabled);
+	}
+
+	[Fact]
+	public void ObjectScriptsMessageShakeHideStateCollidersAnimateLookPlaceMove()
+	{
+		Start();
+		Transform cam = CutsceneCamera.ii.transform;
+		Script("<ScreenMessage(Breaking, news, 1)>", 0.5f);
+		Assert.Equal("Breaking", Scene.Get<Text>("MessageTitle").text);
+		Assert.True(Scene.Get<Text>("MessageTitle").color.a > 0);
+		Script("<ScreenShake(3, 0.5, 1)>", 0.3f);
+		Assert.NotEqual(Vector3.zero, cam.position);
+		Harness.Run(1);
+		Assert.Equal(Vector3.zero, cam.position);
+
+		Script("<Hide(Radio)>", 0.2f);
+		Assert.False(Scene.Get<SpriteRenderer>("Radio").enabled);
+		Script("<Show(Radio)>\n<SetState(Radio, NonInteractive)>\n<EnableCollider(Radio)>\n<Place(Radio, Desk)>\n<LookAt(Player, Plant)>\n<Animate(Lamp, On)>", 1);
+		Assert.True(Scene.Get<SpriteRenderer>("Radio").enabled);
+		Assert.Equal(ObjectStates.NonInteractive, Scene.Get<InteractiveObject>("Radio").State);
+		Assert.False(Scene.Get<BoxCollider2D>("Radio").enabled);
+		Assert.Equal(new Vector3(0, -2.65f, 0), Scene.Find("Radio").transform.position);
+		Assert.False(Player.ii.FACINGRIGHT);
+		Assert.Equal("On", Scene.Get<Animator>("Lamp").currentState);
+		// MoveTo's target is a fraction of the room's image: (0.75, 0.6) of 20x10 around (0, 0) is (5, 1).
+		Script("<MoveTo(Radio, 2, 0.75, 0.6)>", 3);
+		Assert.InRange(Vector2.Distance(Scene.Find("Radio").transform.position, new Vector2(5, 1)), 0f, 0.41f);
+	}
+
+	[Fact]
+	public void FadeOutAndInMoveTheOverlayAtTheirSpeed()
+	{
+		Start();
+		Script("<FadeOut(5)>", 0.1f);
+		Assert.InRange(Alpha("FadeCanvas"), 0.3f, 0.8f);
+		Harness.Run(0.15f);
+		Assert.Equal(1, Alpha("FadeCanvas"));
+		Script("<FadeIn(10)>", 0.1f);
+		Assert.Equal(0, Alpha("FadeCanvas"));
+	}
+
+	[Fact]
+	public void SmallBehavioursStarfieldParticlesSortingLayerCameraBoundsAnimatorParamAndHoverMargin()
+	{
+		Start();
+		float x = Scene.Find("Starfield1").transform.position.x;
+		Harness.Run(0.5f);
+		Assert.True(Scene.Find("Starfield1").transform.position.x < x);
+		Assert.Equal(0.5f, Scene.Get<ParticleSystem>("Dust").playbackSpeed);
+
+		Program.Inspector("Sign.UpdateSortingLayer", new string[0]);
+		Assert.Equal("Foreground", Scene.Get<MeshRenderer>("Sign").sortingLayerName);
+		Assert.Equal(5, Scene.Get<MeshRenderer>("Sign").sortingOrder);
+
+		CutsceneCamera.ii.transform.position = new Vector3(8, 4, 0);
+		Harness.Run(Harness.Step);
+		Assert.Equal(new Vector3(1.111f, 0, 0), CutsceneCamera.ii.transform.position);
+
+		Animator lamp = Scene.Get<Animator>("Lamp");
+		Script("<Animate(Lamp, On)>", 0.2f);
+		Assert.True(lamp.GetBool("Lit"));
+		Script("<Animate(Lamp, Off)>", 0.2f);
+		Assert.False(lamp.GetBool("Lit"));
+
+		Program.Hover("GameTab", true);
+		Assert.Equal(12, Scene.Get<RectTransform>("GameTabLabel").offsetMin.x);
+		Program.Hover("GameTab", false);
+		Assert.Equal(0, Scene.Get<RectTransform>("GameTabLabel").offsetMin.x);
+	}
+}
