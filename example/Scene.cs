@@ -546,7 +546,9 @@ public static class Scene
 		window.examineText = new[] { "Stars, as far as I can see.", "More stars." };
 		ObjectEvent stars = window.gameObject.AddComponent<ObjectEvent>();
 		stars.interactiveObject = window.GetComponent<InteractiveObject>();
-		stars.gameEvents.Add(Line("<ScreenMessage(Window, the station drifts on, 1)>", ActorActions.Examine));
+		CutScene drift = new CutScene { triggerAction = ActorActions.Examine, Actions = new List<CutSceneAction>() };
+		drift.Actions.Add(new CutSceneEventAction { startDelay = 0.2f, gameEvent = Line("<ScreenMessage(Window, the station drifts on, 1)>") });
+		stars.gameEvents.Add(drift);
 		InfiniteStarfieldBitmap first = null;
 		foreach (float x in new[] { 0f, 20f })
 		{

@@ -18,36 +18,17 @@ static class ActionTestsHelp
 
 	public static string Said => ActorSpeech.ii.ActorSpeechTextUI.text;
 
-	public static void PointAt(Vector2 p)
-	{
-		Input.SetMousePosition(Camera.main.WorldToScreenPoint(p));
-	}
-
-	public static void Click()
-	{
-		Input.SetMouseButton(0, true);
-		Harness.Run(Harness.Step);
-		Input.SetMouseButton(0, false);
-		Harness.Run(Harness.Step);
-	}
-
 	public static void Click(string name)
 	{
-		PointAt(Scene.Get<Collider2D>(name).bounds.center);
-		Click();
-	}
-
-	/// <summary>Clicks the shown popup button of that action (its idle sprite is named after it).</summary>
-	public static void Choose(string action)
-	{
-		ActionsPopup.ii.buttons.First(b => b.isActiveAndEnabled && b.image.sprite != null && b.image.sprite.name == action + "_idle").onClick.Invoke();
+		Program.Point(name);
+		Program.Click();
 	}
 
 	/// <summary>Clicks the object, picks the action in its popup and gives what the player says then.</summary>
 	public static string Do(string obj, string action)
 	{
 		Click(obj);
-		Choose(action);
+		Program.Button(action);
 		Harness.Run(0.3f);
 		return Said;
 	}
@@ -55,21 +36,8 @@ static class ActionTestsHelp
 	/// <summary>A click skips the line being said; the action then ends.</summary>
 	public static void Skip()
 	{
-		Click();
+		Program.Click();
 		Harness.Run(0.5f);
-	}
-
-	public static void Key(KeyCode key, float seconds = 0.1f)
-	{
-		Input.SetKey(key, true);
-		Harness.Run(seconds);
-		Input.SetKey(key, false);
-		Harness.Run(Harness.Step);
-	}
-
-	public static void RunScript(string text)
-	{
-		new Script { useFile = false, scriptText = text, callerAction = RoomManager.ii.ActiveRoom }.Begin();
 	}
 
 	public static void TakeKey()
@@ -189,7 +157,7 @@ public class ActionTests
 		Assert.Equal(OpenableStates.Locked, cabinet.OpenableState);
 		// Issue 7.6: unlocking runs the after-unlocking events.
 		cabinet.afterUnlockingEvents.Add(new Script { useFile = false, scriptText = "Click." });
-		ActionTestsHelp.RunScript("<Unlock(Cabinet)>");
+		Program.RunScript("<Unlock(Cabinet)>");
 		Harness.Run(0.3f);
 		Assert.Equal("Click.", ActionTestsHelp.Said);
 		ActionTestsHelp.Skip();
@@ -245,10 +213,10 @@ public class ActionTests
 		Scene.Get<UnityEngine.UI.Button>("Slot0").onClick.Invoke();
 		Scene.Get<UnityEngine.UI.Button>("Slot0Combine").onClick.Invoke();
 		Assert.Same(Scene.Get<Item>("Key"), Player.ii.SelectedInventoryObject);
-		ActionTestsHelp.PointAt(Scene.Get<Collider2D>("Cabinet").bounds.center);
+		Program.PointAt(Scene.Get<Collider2D>("Cabinet").bounds.center);
 		Harness.Run(Harness.Step);
 		Assert.Equal("Use Key with Cabinet", HotSpotsGUI.ii.HotspotText);
-		ActionTestsHelp.Click();
+		Program.Click();
 		Harness.Run(0.5f);
 		Assert.Equal("The key fits.", ActionTestsHelp.Said);
 		ActionTestsHelp.Skip();
@@ -278,17 +246,17 @@ public class ActionTests
 	public void OpenedDoorOffersExitToTheOtherRoom()
 	{
 		ActionTestsHelp.Start();
-		ActionTestsHelp.RunScript("<Unlock(Door)>");
+		Program.RunScript("<Unlock(Door)>");
 		Harness.Run(0.5f);
 		Controls.ii.inputType = InputType.Keyboard;
 		Player.ii.transform.position = new Vector3(7.5f, -3f, 0);
 		Harness.Run(Harness.Step);
-		ActionTestsHelp.Key(KeyCode.O);
+		Program.Key("O", 0.1f);
 		Harness.Run(0.5f);
 		Assert.Equal(OpenableStates.Open, Scene.Get<Openable>("Door").OpenableState);
 		Controls.ii.inputType = InputType.KeyboardAndMouse;
 		ActionTestsHelp.Click("Door");
-		ActionTestsHelp.Choose("Exit");
+		Program.Button("Exit");
 		float darkest = 0;
 		for (int i = 0; i < 60; i++)
 		{

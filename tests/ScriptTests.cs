@@ -61,13 +61,15 @@ public class ScriptTests
 	}
 
 	[Fact]
-	public void ExaminingAnObjectRunsItsObjectEvent()
+	public void ExaminingAnObjectRunsItsObjectEventCutscene()
 	{
 		Start();
 		Program.Point("Window");
 		Program.Click();
 		Program.Button("Examine");
-		Harness.Run(0.5f);
+		Harness.Run(0.1f);
+		Assert.NotEqual("Window", Scene.Get<Text>("MessageTitle").text);
+		Harness.Run(0.4f);
 		Assert.Equal("Window", Scene.Get<Text>("MessageTitle").text);
 	}
 

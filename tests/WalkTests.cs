@@ -10,8 +10,8 @@ public class WalkTests
 	/// <summary>Clicks a floor point and gives every position the player passes through.</summary>
 	static List<Vector3> WalkTo(Vector2 target, float seconds)
 	{
-		ActionTestsHelp.PointAt(target);
-		ActionTestsHelp.Click();
+		Program.PointAt(target);
+		Program.Click();
 		var track = new List<Vector3>();
 		for (float t = 0; t < seconds; t += Harness.Step)
 		{
@@ -25,10 +25,10 @@ public class WalkTests
 	public void PointingAtAnObjectShowsItsLabel()
 	{
 		ActionTestsHelp.Start();
-		ActionTestsHelp.PointAt(Scene.Get<Collider2D>("Desk").bounds.center);
+		Program.PointAt(Scene.Get<Collider2D>("Desk").bounds.center);
 		Harness.Run(Harness.Step);
 		Assert.Equal("Desk", HotSpotsGUI.ii.HotspotText);
-		ActionTestsHelp.PointAt(new Vector2(-3, -4));
+		Program.PointAt(new Vector2(-3, -4));
 		Harness.Run(Harness.Step);
 		Assert.Equal("", HotSpotsGUI.ii.HotspotText);
 	}
@@ -38,15 +38,15 @@ public class WalkTests
 	{
 		ActionTestsHelp.Start();
 		Controls.ii.inputType = InputType.Keyboard;
-		ActionTestsHelp.Key(KeyCode.LeftArrow, 4f);
+		Program.Key("left", 4f);
 		Assert.True(Player.ii.COLLIDING);
 		Assert.False(Player.ii.FACINGRIGHT);
 		Assert.InRange(Pos.x, -9f, -7.5f);
 		float stopped = Pos.x;
-		ActionTestsHelp.Key(KeyCode.LeftArrow, 1f);
+		Program.Key("left", 1f);
 		Assert.Equal(stopped, Pos.x);
 		// Walking right onto the globe focuses it and shows its label and keys.
-		ActionTestsHelp.Key(KeyCode.RightArrow, 4f);
+		Program.Key("right", 4f);
 		Assert.True(Player.ii.FACINGRIGHT);
 		Assert.Same(Scene.Get<InteractiveObject>("Globe"), Player.ii.FocusedObject);
 		Assert.Equal("Globe", HotSpotsGUI.ii.HotspotText);
