@@ -16,7 +16,6 @@ namespace VELRALIX
 		public string greeting;
 		public bool canBeTalked;
 		public Animator bodyAnimator;
-		public Animator headAnimator;
 		public SpriteRenderer bodySpriteRenderer;
 		public SpriteRenderer headSpriteRenderer;
 		public List<ActorMirror> actorMirrors = new List<ActorMirror>();
@@ -183,10 +182,6 @@ namespace VELRALIX
 
 		public IEnumerator SetEmotion(ActorEmotions emotion)
 		{
-			if(headAnimator != null)
-			{
-				headAnimator.SetTrigger(emotion.ToString());
-			}
 			yield return null;
 		}
 

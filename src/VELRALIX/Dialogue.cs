@@ -15,11 +15,6 @@ namespace VELRALIX
 	{
 		public TextAsset DialogueText;
 
-		/// <summary>
-		/// The node the talk starts at. Empty means the first node.
-		/// </summary>
-		public string startNodeID;
-
 		private class Node
 		{
 			public List<string> lines = new List<string>();
@@ -33,13 +28,13 @@ namespace VELRALIX
 		}
 
 		/// <summary>
-		/// Runs the talk in dialog mode, from the start node to its end.
+		/// Runs the talk in dialog mode, from the first node to its end.
 		/// </summary>
 		public IEnumerator IBegin()
 		{
 			Dictionary<string, Node> nodes = new Dictionary<string, Node>();
 			Node node = null;
-			string id = startNodeID;
+			string id = null;
 			foreach(string raw in Utilities.splitString(DialogueText.text))
 			{
 				string line = raw.Trim();
@@ -47,7 +42,7 @@ namespace VELRALIX
 				{
 					node = new Node();
 					nodes[line.Substring(1).Trim()] = node;
-					if(string.IsNullOrEmpty(id))
+					if(id == null)
 						id = line.Substring(1).Trim();
 				}
 				else if(node != null && line.StartsWith(">"))

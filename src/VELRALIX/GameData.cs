@@ -99,16 +99,6 @@ namespace VELRALIX
 			return !(a == b);
 		}
 
-		public static bool operator ==(GameData a, int b)
-		{
-			return a == (GameData)b;
-		}
-
-		public static bool operator !=(GameData a, int b)
-		{
-			return !(a == (GameData)b);
-		}
-
 		public static GameData operator +(GameData a, int b)
 		{
 			return (int)a + b;

@@ -21,27 +21,16 @@ namespace VELRALIX
 			}
 		}
 
-		[System.Serializable]
-		public class PMDict : SerializableDictionary<string, DataContainer>
-		{
-		}
-
 		/// <summary>
 		/// Entries by ID, each with Username, Body and optional Events.
 		/// </summary>
-		public PMDict messages = new PMDict();
-
-		private void Start()
-		{
-			Parse();
-		}
+		public SerializableDictionary<string, DataContainer> messages = new SerializableDictionary<string, DataContainer>();
 
 		/// <summary>
 		/// Reads the messages file.
 		/// </summary>
-		public void Parse()
+		private void Start()
 		{
-			messages.Clear();
 			DataContainer pm = null;
 			PCParser.ParseDataFile(Paths.ResourcesPath + Paths.MessagesPath,
 				(header) => { pm = new DataContainer(header); },

@@ -6,27 +6,18 @@ namespace UnityEngine.UI
 {
 	public class Selectable : Behaviour
 	{
-		/// <summary>
-		/// Stand-in record: the last selectable given Select().
-		/// </summary>
-		public static Selectable selected;
-
 		public bool interactable = true;
 
-		Image img;
-
 		/// <summary>
-		/// The Image set here, else the one on this object.
+		/// The Image on this object.
 		/// </summary>
 		public Image image
 		{
-			get { return img != null ? img : GetComponent<Image>(); }
-			set { img = value; }
+			get { return GetComponent<Image>(); }
 		}
 
 		public void Select()
 		{
-			selected = this;
 		}
 	}
 

@@ -21,8 +21,6 @@ namespace UnityEngine.Events
 		List<UnityAction> calls { get { return table.GetOrCreateValue(this); } }
 
 		public void AddListener(UnityAction call) { calls.Add(call); }
-		public void RemoveListener(UnityAction call) { calls.Remove(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
 		public void Invoke() { foreach (UnityAction call in calls.ToArray()) call(); }
 	}
 
@@ -34,8 +32,6 @@ namespace UnityEngine.Events
 		List<UnityAction<T0>> calls { get { return table.GetOrCreateValue(this); } }
 
 		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
 		public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in calls.ToArray()) call(arg0); }
 	}
 }

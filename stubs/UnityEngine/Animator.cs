@@ -18,21 +18,10 @@ namespace UnityEngine
 		public float clipLength = 1f;
 
 		/// <summary>
-		/// Stand-in: the state a trigger enters when it differs from the trigger's name (Openable's
-		/// "Close" enters "Closed").
-		/// </summary>
-		public Dictionary<string, string> triggerStates = new Dictionary<string, string>();
-
-		/// <summary>
 		/// Stand-in: the behaviours attached to each state, by state name, told when it is entered
 		/// or left.
 		/// </summary>
 		public Dictionary<string, List<StateMachineBehaviour>> behaviours = new Dictionary<string, List<StateMachineBehaviour>>();
-
-		/// <summary>
-		/// Stand-in record: triggers set and not reset since.
-		/// </summary>
-		public HashSet<string> triggers = new HashSet<string>();
 
 		public Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
@@ -82,14 +71,12 @@ namespace UnityEngine
 		/// </summary>
 		public void SetTrigger(string name)
 		{
-			string s = currentState, next;
-			triggers.Add(name);
-			Enter(triggerStates.TryGetValue(name, out next) ? next : name);
+			string s = currentState;
+			Enter(name);
 		}
 
 		public void ResetTrigger(string name)
 		{
-			triggers.Remove(name);
 		}
 
 		public void SetBool(string name, bool value)

@@ -4,7 +4,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
 
 		/// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
 		public static Camera main

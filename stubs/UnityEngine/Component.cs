@@ -12,8 +12,7 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
-		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
+		public override string name { get { return go.name; } }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
@@ -61,11 +60,6 @@ namespace UnityEngine
 				if (ReferenceEquals(co.owner, this) && co.routine == routine) co.done = true;
 		}
 
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (!(routine is null)) routine.done = true;
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine co in Engine.routines)
@@ -75,10 +69,8 @@ namespace UnityEngine
 		public static void print(object message) { Debug.Log(message); }
 	}
 
-	public class YieldInstruction { }
-
 	/// <summary>A running coroutine: a stack of enumerators (a yielded IEnumerator runs nested).</summary>
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
@@ -89,11 +81,11 @@ namespace UnityEngine
 		internal bool lateYield, done, running;
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForEndOfFrame { }
 }

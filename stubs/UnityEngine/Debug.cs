@@ -7,6 +7,5 @@ namespace UnityEngine
 		public static void LogWarning(object message) { System.Console.WriteLine("[Warning] " + message); }
 		public static void LogError(object message) { System.Console.WriteLine("[Error] " + message); }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 }

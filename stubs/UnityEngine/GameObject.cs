@@ -29,7 +29,6 @@ namespace UnityEngine
 		/// <summary>The first component is always the Transform (or RectTransform).</summary>
 		public Transform transform { get { return (Transform)comps[0]; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy
 		{
 			get

@@ -9,12 +9,9 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get; private set; }
 
-		public static bool GetMouseButton(int button) { return now.Contains(-1 - button); }
 		public static bool GetMouseButtonDown(int button) { return Down(-1 - button); }
-		public static bool GetMouseButtonUp(int button) { return Up(-1 - button); }
 		public static bool GetKey(KeyCode key) { return now.Contains((int)key); }
 		public static bool GetKeyDown(KeyCode key) { return Down((int)key); }
-		public static bool GetKeyUp(KeyCode key) { return Up((int)key); }
 
 		/// <summary>Stand-in only: the mouse position in screen pixels, at once.</summary>
 		public static void SetMousePosition(Vector3 position) { mousePosition = position; }
@@ -26,7 +23,6 @@ namespace UnityEngine
 		public static void SetKey(KeyCode key, bool down) { Set((int)key, down); }
 
 		static bool Down(int k) { return now.Contains(k) && !before.Contains(k); }
-		static bool Up(int k) { return !now.Contains(k) && before.Contains(k); }
 
 		static void Set(int k, bool down)
 		{

@@ -22,12 +22,7 @@ namespace UnityEngine
 
 		public static string ToJson(object obj)
 		{
-			return ToJson(obj, false);
-		}
-
-		public static string ToJson(object obj, bool prettyPrint)
-		{
-			return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
+			return JsonConvert.SerializeObject(obj, Formatting.None, settings);
 		}
 
 		public static T FromJson<T>(string json)

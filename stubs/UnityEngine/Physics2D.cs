@@ -81,10 +81,7 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point;
 		public float distance;
-
-		public Transform transform { get { return collider ? collider.transform : null; } }
 
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider; }
 	}
@@ -112,7 +109,6 @@ namespace UnityEngine
 					{
 						best.collider = box;
 						best.distance = t;
-						best.point = len == 0 ? origin : new Vector2(origin.x + direction.x / len * t, origin.y + direction.y / len * t);
 					}
 				}
 			}
@@ -143,7 +139,7 @@ namespace UnityEngine
 	{
 		int m_Mask;
 
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
+		public int value { get { return m_Mask; } }
 
 		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
 		public static implicit operator LayerMask(int value) { return new LayerMask { m_Mask = value }; }

@@ -1,11 +1,10 @@
 // Stand-in for Unity's Transform and RectTransform: hierarchy, position and scale (no rotation).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentRaw;
 		internal List<Transform> children = new List<Transform>();
@@ -38,9 +37,6 @@ namespace UnityEngine
 		}
 
 		public Transform parent { get { return parentRaw; } set { SetParent(value); } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
 		/// <summary>Keeps the world position and scale unless told otherwise.</summary>
 		public void SetParent(Transform parent, bool worldPositionStays = true)
