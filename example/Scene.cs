@@ -460,7 +460,7 @@ public static class Scene
 		Find("InterviewRoom Walkable Area").GetComponent<PolygonCollider2D>().points = new[] {
 			new Vector2(-8.5f, -4.5f), new Vector2(8.5f, -4.5f), new Vector2(8.5f, -2), new Vector2(1.5f, -2),
 			new Vector2(1.5f, -3.3f), new Vector2(-1.5f, -3.3f), new Vector2(-1.5f, -2), new Vector2(-8.5f, -2) };
-		room.OnLoadEventsOnce.Add(Line("<MusicPlay(0)>\n<ScreenMessage(The Interview, Day one, 1)>\n::Player:: My first interview. I need three objects that tell my story.\n<QuestStart(FindKey)>"));
+		room.OnLoadEventsOnce.Add(Line("<MusicPlay(0)>\n<ScreenMessage(The Interview, Day one, 1)>\n[#intro01]::Player:: My first interview. I need three objects that tell my story.\n<QuestStart(FindKey)>"));
 
 		// The four objects the interview can pick (keys of ObjectsReviews/ObjectsPoints in Quests.txt).
 		foreach (var p in new[] { ("Plant", -7.5f, -2f, 1f, 2f), ("Coffee", 0.8f, -1.6f, 0.6f, 0.6f), ("Poster", -4f, 1.5f, 1.5f, 2f), ("Globe", 4f, -1.5f, 1f, 1f) })
@@ -598,6 +598,11 @@ public static class Scene
 		m.defaultState = "REST";
 		m.clipLength = 0;
 		mouth.AddComponent<ActorMouthController>();
+		player.voice = go.AddComponent<AudioSource>();
+		player.voiceClips.Add(new AudioClip("intro01", 1.5f));
+		TextAsset phonemes = new TextAsset("MBP,0\nO,0.5\nE,1");
+		phonemes.name = "intro01";
+		player.phonemeFiles.Add(phonemes);
 		player.room = room;
 
 		GameObject ed = Obj("Editor", room.gameObject, 3, -3, 1, 2.5f, true);

@@ -287,4 +287,19 @@ public class ActionTests
 		Assert.Equal("REST", mouth.currentState);
 		Assert.False(Player.ii.TALKING);
 	}
+
+	/// <summary>A line with a speech ID plays its voice clip and the mouth follows its phoneme file.</summary>
+	[Fact]
+	public void VoicedLineIsLipSyncedForTheLengthOfItsClip()
+	{
+		ActionTestsHelp.Start();
+		Animator mouth = Scene.Get<Animator>("PlayerMouth");
+		Program.RunScript("[#intro01]::Player:: Again.");
+		Harness.Run(0.7f);
+		Assert.Equal("E", mouth.currentState);
+		Assert.Equal("intro01", Player.ii.voice.clip.name);
+		Harness.Run(1.2f);
+		Assert.Equal("REST", mouth.currentState);
+		Assert.False(Player.ii.TALKING);
+	}
 }

@@ -19,6 +19,10 @@ namespace VELRALIX
 		public SpriteRenderer bodySpriteRenderer;
 		public SpriteRenderer headSpriteRenderer;
 		public List<ActorMirror> actorMirrors = new List<ActorMirror>();
+		[Comment("A line with a speech ID plays the voice clip of that name, the mouth following the phoneme file of that name.", true)]
+		public AudioSource voice;
+		public List<AudioClip> voiceClips = new List<AudioClip>();
+		public List<TextAsset> phonemeFiles = new List<TextAsset>();
 
 		[Category("ActorState")]
 		public bool FACINGRIGHT = true;
@@ -48,7 +52,7 @@ namespace VELRALIX
 
 		/// <summary>
 		/// Shows the line in the speech text with the mouth talking, waits the reading time or a
-		/// skip, then clears it.
+		/// skip, then clears it. A voiced line is lip-synced and lasts as long as its clip.
 		/// </summary>
 		public IEnumerator ISay(string text, string speechID = "")
 		{
@@ -57,20 +61,30 @@ namespace VELRALIX
 			ActorSpeech.ii.ActorSpeechTextUI.color = speechTextColor;
 			ActorSpeech.ii.ActorSpeechTextUI.text = text;
 			ActorMouthController mouth = GetComponentInChildren<ActorMouthController>();
-			if(mouth != null)
+			AudioClip clip = voiceClips.Find(c => c.name == speechID);
+			if(mouth != null && voice != null && clip != null)
 			{
-				mouth.StartDefaultTalking();
+				voice.clip = clip;
+				voice.Play();
+				yield return StartCoroutine(mouth.ILipSync(voice, phonemeFiles.Find(p => p.name == speechID)));
 			}
-			float end = Time.time + readingTime + text.Length * readingTimePerChar;
-			while(Time.time < end && !skipText)
+			else
 			{
-				yield return null;
+				if(mouth != null)
+				{
+					mouth.StartDefaultTalking();
+				}
+				float end = Time.time + readingTime + text.Length * readingTimePerChar;
+				while(Time.time < end && !skipText)
+				{
+					yield return null;
+				}
+				if(mouth != null)
+				{
+					mouth.StopTalking();
+				}
 			}
 			skipText = false;
-			if(mouth != null)
-			{
-				mouth.StopTalking();
-			}
 			ActorSpeech.ii.ActorSpeechTextUI.text = string.Empty;
 			TALKING = false;
 			GameState.ii.SOMEONETALKING = false;
