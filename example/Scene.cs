@@ -584,7 +584,12 @@ public static class Scene
 		Player player = go.AddComponent<Player>();
 		player.Name = "me";
 		player.bodyAnimator = go.AddComponent<Animator>();
-		go.AddComponent<SpriteRenderer>().sprite = new Sprite("Player", 1, 3);
+		player.bodySpriteRenderer = go.AddComponent<SpriteRenderer>();
+		player.bodySpriteRenderer.sprite = new Sprite("Player", 1, 3);
+		GameObject head = Make("PlayerHead", go, 0, 2.7f);
+		player.headSpriteRenderer = head.AddComponent<SpriteRenderer>();
+		player.headSpriteRenderer.sprite = new Sprite("Head", 0.8f, 0.8f);
+		head.AddComponent<Animator>().clipLength = 0;
 		BoxCollider2D box = go.AddComponent<BoxCollider2D>();
 		box.size = new Vector2(1, 3);
 		box.offset = new Vector2(0, 1.5f);

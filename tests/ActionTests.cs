@@ -286,6 +286,7 @@ public class ActionTests
 		Assert.Equal("", ActionTestsHelp.Said);
 		Assert.Equal("REST", mouth.currentState);
 		Assert.False(Player.ii.TALKING);
+		Assert.Equal("normal", Scene.Get<Animator>("PlayerHead").currentState);
 	}
 
 	/// <summary>A line with a speech ID plays its voice clip and the mouth follows its phoneme file.</summary>

@@ -194,8 +194,15 @@ namespace VELRALIX
 			transform.localScale = scale;
 		}
 
+		/// <summary>
+		/// Triggers the emotion on the head's animator.
+		/// </summary>
 		public IEnumerator SetEmotion(ActorEmotions emotion)
 		{
+			if(headSpriteRenderer != null && headSpriteRenderer.GetComponent<Animator>() != null)
+			{
+				headSpriteRenderer.GetComponent<Animator>().SetTrigger(emotion.ToString());
+			}
 			yield return null;
 		}
 
