@@ -123,10 +123,9 @@ public static class Program
 	{
 		Button b = Scene.Find(name) != null ? Scene.Get<Button>(name) : null;
 		foreach (Canvas c in Scene.Canvases)
-			foreach (Button other in c.GetComponentsInChildren<Button>())
-				if (b == null && c.isActiveAndEnabled && ((other.GetComponentInChildren<Text>() != null && other.GetComponentInChildren<Text>().text == name)
-					|| (other.image.sprite != null && other.image.sprite.name == name + "_idle")))
-					b = other;
+			if (b == null && c.isActiveAndEnabled)
+				b = c.GetComponentsInChildren<Button>().FirstOrDefault(other => other.GetComponentInChildren<Text>()?.text == name
+					|| (other.image.sprite != null && other.image.sprite.name == name + "_idle"));
 		if (b == null || !b.isActiveAndEnabled || !b.interactable)
 			Console.WriteLine("! no clickable button " + name);
 		else
@@ -184,8 +183,11 @@ public static class Program
 		if (!g.isActiveAndEnabled || g.color.a <= 0)
 			return false;
 		for (Transform t = g.transform; t != null; t = t.parent)
-			if (t.GetComponent<CanvasGroup>() != null && t.GetComponent<CanvasGroup>().alpha <= 0)
+		{
+			CanvasGroup group = t.GetComponent<CanvasGroup>();
+			if (group != null && group.alpha <= 0)
 				return false;
+		}
 		return true;
 	}
 

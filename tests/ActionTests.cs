@@ -5,31 +5,18 @@ using VELRALIX;
 using Xunit;
 
 /// <summary>
-/// The player's part for the action tests: clicks on objects, popup buttons, keys, lines said.
+/// The player's part for the action tests: popup actions, skipping a line, taking the key, lines said.
 /// </summary>
 static class ActionTestsHelp
 {
-	/// <summary>Builds the scene and plays the opening until the player has control.</summary>
-	public static void Start()
-	{
-		Harness.Build();
-		Harness.Run(9f);
-	}
-
 	public static string Said => ActorSpeech.ii.ActorSpeechTextUI.text;
-
-	public static void Click(string name)
-	{
-		Program.Point(name);
-		Program.Click();
-	}
 
 	/// <summary>Clicks the object, picks the action in its popup and gives what the player says then.</summary>
 	public static string Do(string obj, string action)
 	{
-		Click(obj);
+		Harness.Click(obj);
 		Program.Button(action);
-		Harness.Run(0.3f);
+		Program.Wait(0.3f);
 		return Said;
 	}
 
@@ -37,13 +24,13 @@ static class ActionTestsHelp
 	public static void Skip()
 	{
 		Program.Click();
-		Harness.Run(0.5f);
+		Program.Wait(0.5f);
 	}
 
 	public static void TakeKey()
 	{
 		Do("Key", "Take");
-		Harness.Run(4f);
+		Program.Wait(4f);
 	}
 }
 
@@ -52,7 +39,7 @@ public class ActionTests
 	[Fact]
 	public void StartEntersTheActiveRoomAndEndsTheOpening()
 	{
-		ActionTestsHelp.Start();
+		Harness.Start();
 		Room room = Scene.Get<Room>("InterviewRoom");
 		Assert.Same(room, RoomManager.ii.ActiveRoom);
 		Assert.Equal(GameMode.Normal, GameState.ii.GAME_MODE);
@@ -65,8 +52,8 @@ public class ActionTests
 	[Fact]
 	public void ClickOnObjectShowsItsActionsAndAButtonRunsOne()
 	{
-		ActionTestsHelp.Start();
-		ActionTestsHelp.Click("Plant");
+		Harness.Start();
+		Harness.Click("Plant");
 		Assert.True(ActionsPopup.ii.IsOpen());
 		Assert.Equal("Plant", ActionsPopup.ii.Title.text);
 		Assert.Equal(new[] { "Examine_idle", "Pick_idle" },
@@ -84,7 +71,7 @@ public class ActionTests
 	[InlineData(Examinable.examineType.LinearThenRandomText, "A|B|default")]
 	public void ExamineSaysTheTextsInTheirOrder(Examinable.examineType kind, string expected)
 	{
-		ActionTestsHelp.Start();
+		Harness.Start();
 		Examinable desk = Scene.Get<Examinable>("Desk");
 		desk.examineBehaviour = kind;
 		desk.examineText = new[] { "A", "B" };
@@ -104,14 +91,14 @@ public class ActionTests
 	[InlineData("Shelf", "Book", "ZoomClose", "An atlas with my notes in the margins.")]
 	public void ExamineInsideCloseUpOrZoomThenLeave(string container, string child, string close, string text)
 	{
-		ActionTestsHelp.Start();
+		Harness.Start();
 		ActionTestsHelp.Do(container, "Examine");
-		Harness.Run(3f);
+		Program.Wait(3f);
 		Assert.True(GameState.ii.CLOSE_UP || GameState.ii.EXAMINE_ZOOM);
 		Assert.Equal(text, ActionTestsHelp.Do(child, "Examine"));
 		ActionTestsHelp.Skip();
 		Scene.Get<UnityEngine.UI.Button>(close).onClick.Invoke();
-		Harness.Run(3f);
+		Program.Wait(3f);
 		Assert.False(GameState.ii.CLOSE_UP || GameState.ii.EXAMINE_ZOOM);
 		Assert.Equal(GameMode.Normal, GameState.ii.GAME_MODE);
 	}
@@ -119,14 +106,14 @@ public class ActionTests
 	[Fact]
 	public void UseSwitchTogglesAndRunsItsScripts()
 	{
-		ActionTestsHelp.Start();
+		Harness.Start();
 		OnOffSwitch lamp = Scene.Get<OnOffSwitch>("Lamp");
 		Assert.Equal("Light!", ActionTestsHelp.Do("Lamp", "Use"));
 		ActionTestsHelp.Skip();
 		Assert.Equal(SwitchStates.On, lamp.switchState);
 		Assert.Equal("On", Scene.Get<Animator>("Lamp").currentState);
 		ActionTestsHelp.Do("Lamp", "Use");
-		Harness.Run(0.5f);
+		Program.Wait(0.5f);
 		Assert.Equal(SwitchStates.Off, lamp.switchState);
 		Assert.Equal("Off", Scene.Get<Animator>("Lamp").currentState);
 	}
@@ -134,13 +121,13 @@ public class ActionTests
 	[Fact]
 	public void UseDataCubeOpensItsDatalogOnce()
 	{
-		ActionTestsHelp.Start();
+		Harness.Start();
 		ActionTestsHelp.Do("DataCube", "Use");
-		Harness.Run(1f);
+		Program.Wait(1f);
 		Assert.True(GameState.ii.DATALOG_READER_OPEN);
 		Assert.Equal("Interview notes", Scene.Get<UnityEngine.UI.Text>("DatalogTitle").text);
 		Scene.Get<UnityEngine.UI.Button>("DatalogClose").onClick.Invoke();
-		Harness.Run(1f);
+		Program.Wait(1f);
 		Assert.False(GameState.ii.DATALOG_READER_OPEN);
 		Assert.False(Scene.Get<BoxCollider2D>("DataCube").enabled);
 	}
@@ -148,34 +135,34 @@ public class ActionTests
 	[Fact]
 	public void LockedStaysLockedUntilUnlockedThenOpensAndCloses()
 	{
-		ActionTestsHelp.Start();
+		Harness.Start();
 		Openable cabinet = Scene.Get<Openable>("Cabinet");
-		ActionTestsHelp.Click("Cabinet");
-		Harness.Run(0.3f);
+		Harness.Click("Cabinet");
+		Program.Wait(0.3f);
 		Assert.Equal("The cabinet is locked.", ActionTestsHelp.Said);
 		ActionTestsHelp.Skip();
 		Assert.Equal(OpenableStates.Locked, cabinet.OpenableState);
 		// Issue 7.6: unlocking runs the after-unlocking events.
 		cabinet.afterUnlockingEvents.Add(new Script { useFile = false, scriptText = "Click." });
 		Program.RunScript("<Unlock(Cabinet)>");
-		Harness.Run(0.3f);
+		Program.Wait(0.3f);
 		Assert.Equal("Click.", ActionTestsHelp.Said);
 		ActionTestsHelp.Skip();
 		Assert.Equal(OpenableStates.Closed, cabinet.OpenableState);
-		ActionTestsHelp.Click("Cabinet");
-		Harness.Run(0.3f);
+		Harness.Click("Cabinet");
+		Program.Wait(0.3f);
 		Assert.Equal("Empty. Someone got here first.", ActionTestsHelp.Said);
 		ActionTestsHelp.Skip();
 		Assert.Equal(OpenableStates.Open, cabinet.OpenableState);
-		ActionTestsHelp.Click("Cabinet");
-		Harness.Run(0.5f);
+		Harness.Click("Cabinet");
+		Program.Wait(0.5f);
 		Assert.Equal(OpenableStates.Closed, cabinet.OpenableState);
 	}
 
 	[Fact]
 	public void TakePutsTheItemInTheFirstSlot()
 	{
-		ActionTestsHelp.Start();
+		Harness.Start();
 		Item key = Scene.Get<Item>("Key");
 		Assert.Equal("A key!", ActionTestsHelp.Do("Key", "Take").Trim());
 		Assert.Same(key, Inventory.ii.slots[0].item);
@@ -188,7 +175,7 @@ public class ActionTests
 	[Fact]
 	public void TakeWithAFullInventoryKeepsTheItemOut()
 	{
-		ActionTestsHelp.Start();
+		Harness.Start();
 		foreach (Inventory.InventorySlot slot in Inventory.ii.slots)
 		{
 			slot.item = new GameObject("Junk").AddComponent<Item>();
@@ -202,25 +189,25 @@ public class ActionTests
 	[Fact]
 	public void InventoryItemIsExaminedAndCombinedWithItsTarget()
 	{
-		ActionTestsHelp.Start();
+		Harness.Start();
 		ActionTestsHelp.TakeKey();
 		Scene.Get<UnityEngine.UI.Button>("Slot0").onClick.Invoke();
 		Assert.True(Inventory.ii.slots[0].isPopupOpen);
 		Scene.Get<UnityEngine.UI.Button>("Slot0Examine").onClick.Invoke();
-		Harness.Run(0.3f);
+		Program.Wait(0.3f);
 		Assert.Equal("A small brass key.", ActionTestsHelp.Said);
 		ActionTestsHelp.Skip();
 		Scene.Get<UnityEngine.UI.Button>("Slot0").onClick.Invoke();
 		Scene.Get<UnityEngine.UI.Button>("Slot0Combine").onClick.Invoke();
 		Assert.Same(Scene.Get<Item>("Key"), Player.ii.SelectedInventoryObject);
 		Program.PointAt(Scene.Get<Collider2D>("Cabinet").bounds.center);
-		Harness.Run(Harness.Step);
+		Program.Wait(Program.Step);
 		Assert.Equal("Use Key with Cabinet", HotSpotsGUI.ii.HotspotText);
 		Program.Click();
-		Harness.Run(0.5f);
+		Program.Wait(0.5f);
 		Assert.Equal("The key fits.", ActionTestsHelp.Said);
 		ActionTestsHelp.Skip();
-		Harness.Run(0.5f);
+		Program.Wait(0.5f);
 		Assert.Equal(OpenableStates.Closed, Scene.Get<Openable>("Cabinet").OpenableState);
 		Assert.Null(Inventory.ii.slots[0].item);
 		Assert.Null(Player.ii.SelectedInventoryObject);
@@ -229,12 +216,12 @@ public class ActionTests
 	[Fact]
 	public void FailedCombineSaysADefaultAndKeepsTheItem()
 	{
-		ActionTestsHelp.Start();
+		Harness.Start();
 		ActionTestsHelp.TakeKey();
 		Scene.Get<UnityEngine.UI.Button>("Slot0").onClick.Invoke();
 		Scene.Get<UnityEngine.UI.Button>("Slot0Combine").onClick.Invoke();
-		ActionTestsHelp.Click("Plant");
-		Harness.Run(0.5f);
+		Harness.Click("Plant");
+		Program.Wait(0.5f);
 		Assert.Contains(ActionTestsHelp.Said, Defaults.ii.UnUsableDefaults);
 		ActionTestsHelp.Skip();
 		Assert.Same(Scene.Get<Item>("Key"), Inventory.ii.slots[0].item);
@@ -245,22 +232,22 @@ public class ActionTests
 	[Fact]
 	public void OpenedDoorOffersExitToTheOtherRoom()
 	{
-		ActionTestsHelp.Start();
+		Harness.Start();
 		Program.RunScript("<Unlock(Door)>");
-		Harness.Run(0.5f);
+		Program.Wait(0.5f);
 		Controls.ii.inputType = InputType.Keyboard;
 		Player.ii.transform.position = new Vector3(7.5f, -3f, 0);
-		Harness.Run(Harness.Step);
+		Program.Wait(Program.Step);
 		Program.Key("O", 0.1f);
-		Harness.Run(0.5f);
+		Program.Wait(0.5f);
 		Assert.Equal(OpenableStates.Open, Scene.Get<Openable>("Door").OpenableState);
 		Controls.ii.inputType = InputType.KeyboardAndMouse;
-		ActionTestsHelp.Click("Door");
+		Harness.Click("Door");
 		Program.Button("Exit");
 		float darkest = 0;
 		for (int i = 0; i < 60; i++)
 		{
-			Harness.Run(Harness.Step);
+			Program.Wait(Program.Step);
 			darkest = System.Math.Max(darkest, CameraEffects.ii.overlay.alpha);
 		}
 		Assert.Equal(1f, darkest);
@@ -274,7 +261,7 @@ public class ActionTests
 	[Fact]
 	public void SpeakingShowsSubtitleAndMovesTheMouthUntilSkipped()
 	{
-		ActionTestsHelp.Start();
+		Harness.Start();
 		Animator mouth = Scene.Get<Animator>("PlayerMouth");
 		Player.ii.SetSpeechColor(Color.red);
 		Assert.Equal("My desk. Tidy, for once.", ActionTestsHelp.Do("Desk", "Examine"));
@@ -293,13 +280,13 @@ public class ActionTests
 	[Fact]
 	public void VoicedLineIsLipSyncedForTheLengthOfItsClip()
 	{
-		ActionTestsHelp.Start();
+		Harness.Start();
 		Animator mouth = Scene.Get<Animator>("PlayerMouth");
 		Program.RunScript("[#intro01]::Player:: Again.");
-		Harness.Run(0.7f);
+		Program.Wait(0.7f);
 		Assert.Equal("E", mouth.currentState);
 		Assert.Equal("intro01", Player.ii.voice.clip.name);
-		Harness.Run(1.2f);
+		Program.Wait(1.2f);
 		Assert.Equal("REST", mouth.currentState);
 		Assert.False(Player.ii.TALKING);
 	}

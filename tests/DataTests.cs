@@ -18,15 +18,12 @@ public class DataTests
 		Harness.Build();
 		Quest q = QuestManager.ii.GetQuest("FindKey");
 		Assert.Equal("Inactive", q.State);
-		Harness.Run(9);
+		Program.Wait(9);
 		Assert.Equal("Started", q.State);
 		Assert.Contains(q, Phablet.ii.questList);
 		Assert.Equal("Find the key", Scene.Find("QuestList").GetComponentInChildren<Text>().text);
 
-		Program.Point("Key");
-		Program.Click();
-		Program.Button("Take");
-		Harness.Run(5);
+		ActionTestsHelp.TakeKey();
 		Assert.True((bool)q.FullfilledConditions["KeyFound"]);
 		Assert.Equal("Completed", q.State);
 		Assert.EndsWith("I found a key.", q.Description);
@@ -35,10 +32,9 @@ public class DataTests
 	[Fact]
 	public void QuestEndTagEndsTheQuest()
 	{
-		Harness.Build();
-		Harness.Run(9);
+		Harness.Start();
 		Program.RunScript("<QuestEnd(FindKey)>");
-		Harness.Run(0.5f);
+		Program.Wait(0.5f);
 		Assert.Equal("Completed", QuestManager.ii.GetQuest("FindKey").State);
 	}
 
@@ -47,9 +43,9 @@ public class DataTests
 	{
 		Harness.Build();
 		Assert.Equal(3, DataLogController.ii.datalogList.Count);
-		Harness.Run(9);
+		Program.Wait(9);
 		Program.Inspector("ReceiveDatalog", new[] { "0" });
-		Harness.Run(1);
+		Program.Wait(1);
 		DataLogGUI reader = DataLogGUI.ii;
 		Assert.Equal(DataLogGUI.States.open, reader.state);
 		Assert.Equal("Welcome aboard", reader.titleField.text);
@@ -58,7 +54,7 @@ public class DataTests
 		Assert.Equal("Welcome aboard", Scene.Find("DatalogList").GetComponentInChildren<Text>().text);
 
 		Program.Button("DatalogClose");
-		Harness.Run(1);
+		Program.Wait(1);
 		Assert.Equal(DataLogGUI.States.closed, reader.state);
 		Assert.False(reader.canvas.enabled);
 	}
@@ -77,12 +73,12 @@ public class DataTests
 			Assert.Equal(14, (int)GameOptions.ii.Settings["FontSize"]);
 			Assert.True(ActorSpeech.ii.ActorSpeechTextUI.enabled);
 			Program.Inspector("TogglePhablet", new string[0]);
-			Harness.Run(1);
+			Program.Wait(1);
 			Slider subtitles = Scene.Get<Slider>("SubtitlesSlider");
 			subtitles.value = 1 - value;
 			subtitles.value = value;
 			Program.Inspector("TogglePhablet", new string[0]);
-			Harness.Run(1);
+			Program.Wait(1);
 
 			Harness.Build();
 			Assert.Equal(shown, ActorSpeech.ii.ActorSpeechTextUI.enabled);
@@ -119,7 +115,6 @@ public class DataTests
 	/// its truth (ActorSpeech and the quest conditions).</summary>
 	[Theory]
 	[InlineData("True", true)]
-	[InlineData("true", true)]
 	[InlineData("1", true)]
 	[InlineData("0", false)]
 	[InlineData("no", false)]

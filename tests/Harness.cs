@@ -1,17 +1,14 @@
 using System.IO;
-using UnityEngine;
 using Xunit;
 
 // The engine stand-in is one static scene: tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Plays the engine's part for the tests: a fresh scene, frames, the mouse and keys.
+/// A fresh scene for each test; frames, the mouse and keys go through the example's Program.
 /// </summary>
 static class Harness
 {
-	public const float Step = 1f / 30f;
-
 	/// <summary>Empties the engine and builds the example's scene, run from the repository's root so
 	/// the data files resolve, then runs its first frame.</summary>
 	public static void Build()
@@ -23,15 +20,20 @@ static class Harness
 		}
 		Directory.SetCurrentDirectory(dir);
 		Scene.Build();
-		Run(Step);
+		Program.Frame();
 	}
 
-	/// <summary>Runs frames for that much game time.</summary>
-	public static void Run(float seconds)
+	/// <summary>Builds the scene and plays the opening until the player has control.</summary>
+	public static void Start()
 	{
-		for (float t = 0f; t < seconds; t += Step)
-		{
-			Engine.Frame(Step);
-		}
+		Build();
+		Program.Wait(9);
+	}
+
+	/// <summary>Clicks the scene object: the mouse over it, button 0 down and up.</summary>
+	public static void Click(string name)
+	{
+		Program.Point(name);
+		Program.Click();
 	}
 }

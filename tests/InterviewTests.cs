@@ -10,10 +10,9 @@ public class InterviewTests
 {
 	static void Pick(string name)
 	{
-		Program.Point(name);
-		Program.Click();
+		Harness.Click(name);
 		Program.Button("Pick");
-		Harness.Run(4);
+		Program.Wait(4);
 	}
 
 	static string Picks()
@@ -30,8 +29,7 @@ public class InterviewTests
 	[Fact]
 	public void ThirdPickOpensTheDoorRemoveRelocksAndTheFinalRoomEndsTheGame()
 	{
-		Harness.Build();
-		Harness.Run(9);
+		Harness.Start();
 		Openable door = Scene.Get<Openable>("Door");
 		Pick("Plant");
 		Pick("Globe");
@@ -41,16 +39,15 @@ public class InterviewTests
 		Assert.Equal(OpenableStates.Open, door.OpenableState);
 
 		Program.Button("Remove1");
-		Harness.Run(1);
+		Program.Wait(1);
 		Assert.Equal("Plant;Coffee;-;", Picks());
 		Assert.Equal(OpenableStates.Locked, door.OpenableState);
 
 		Pick("Poster");
 		Assert.Equal(OpenableStates.Open, door.OpenableState);
-		Program.Point("Door");
-		Program.Click();
+		Harness.Click("Door");
 		Program.Button("Exit");
-		Harness.Run(3);
+		Program.Wait(3);
 		Assert.Same(Scene.Get<Room>("EndingRoom"), RoomManager.ii.ActiveRoom);
 		Assert.True(Scene.Get<Canvas>("EndingCanvas").enabled);
 		string review = Scene.Get<Text>("FinalReview").text;
@@ -63,17 +60,15 @@ public class InterviewTests
 	[Fact]
 	public void APickOverThreeIsRefused()
 	{
-		Harness.Build();
-		Harness.Run(9);
+		Harness.Start();
 		Pick("Plant");
 		Pick("Globe");
 		Pick("Coffee");
-		Program.Point("Poster");
-		Program.Click();
+		Harness.Click("Poster");
 		Program.Button("Pick");
-		Harness.Run(0.5f);
+		Program.Wait(0.5f);
 		Assert.Contains("I have all the items I need", ActorSpeech.ii.ActorSpeechTextUI.text);
-		Harness.Run(4);
+		Program.Wait(4);
 		Assert.Equal("Plant;Globe;Coffee;", Picks());
 		Assert.Equal(3, ld37.ii.SelectedObjects.Count);
 		Assert.Equal(3, (int)QuestManager.ii.questList["Game"].Properties["SelectedObjects"]);

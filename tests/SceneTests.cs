@@ -12,17 +12,10 @@ using Xunit;
 /// </summary>
 public class SceneTests
 {
-	/// <summary>A fresh scene past its intro script.</summary>
-	static void Start()
-	{
-		Harness.Build();
-		Harness.Run(9);
-	}
-
 	static void Script(string text, float seconds)
 	{
 		Program.RunScript(text);
-		Harness.Run(seconds);
+		Program.Wait(seconds);
 	}
 
 	static float Alpha(string name)
@@ -33,24 +26,23 @@ public class SceneTests
 	[Fact]
 	public void TalkShowsChoicesRunsThePickedNodeAndAChoiceLeadingNowhereEnds()
 	{
-		Start();
-		Program.Point("Editor");
-		Program.Click();
+		Harness.Start();
+		Harness.Click("Editor");
 		Program.Button("Talk");
-		Harness.Run(5);
+		Program.Wait(5);
 		Assert.Equal(GameMode.InDialog, GameState.ii.GAME_MODE);
 		Assert.Equal("Not yet.", DialogueGUI.ii.Buttons[1].buttonText.text);
 		Program.Button("Not yet.");
-		Harness.Run(0.5f);
+		Program.Wait(0.5f);
 		Assert.Contains("The door opens when", ActorSpeech.ii.ActorSpeechTextUI.text);
-		Harness.Run(5);
+		Program.Wait(5);
 		Assert.Null(GameState.ii.ActiveDialog);
 		Assert.Equal(GameMode.Normal, GameState.ii.GAME_MODE);
 
 		Script("<StartDialogue(Dialogue)>", 4);
 		Assert.True(DialogueGUI.ii.canvas.enabled);
 		Program.Button("Bye.");
-		Harness.Run(1);
+		Program.Wait(1);
 		Assert.False(DialogueGUI.ii.canvas.enabled);
 		Assert.Null(GameState.ii.ActiveDialog);
 		Assert.Equal(GameMode.Normal, GameState.ii.GAME_MODE);
@@ -59,14 +51,14 @@ public class SceneTests
 	[Fact]
 	public void PrivateMessageIsReadClosedListedInTheInboxAndItsNotifyOnlyFollowUpRuns()
 	{
-		Start();
+		Harness.Start();
 		var posted = new List<OnPMReceived>();
 		Message<OnPMReceived>.Add(posted.Add);
 		Script("<PM(MAIL002)>", 1);
 		Assert.Equal(PrivateMessagesGUI.State.Open, PrivateMessagesGUI.ii.state);
 		Assert.Equal("Janitor", Scene.Get<Text>("PMUser").text);
 		Program.Button("PMClose");
-		Harness.Run(1);
+		Program.Wait(1);
 		Message<OnPMReceived>.Remove(posted.Add);
 		// The follow-up MAIL003 is NOTIFYONLY: posted, but the PM screen stays closed.
 		Assert.Equal(new[] { "MAIL002", "MAIL003" }, posted.Select(p => p.ID));
@@ -75,7 +67,7 @@ public class SceneTests
 		Assert.False(Scene.Get<Canvas>("PMCanvas").enabled);
 
 		Program.Inspector("TogglePhablet", new string[0]);
-		Harness.Run(1);
+		Program.Wait(1);
 		Program.Button("InboxTab");
 		Program.Button("Janitor");
 		string[] shown = Scene.Find("PMMessages").GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
@@ -85,7 +77,7 @@ public class SceneTests
 	[Fact]
 	public void AnUnknownPMIsNotPostedOrShownAndTheScriptGoesOn()
 	{
-		Start();
+		Harness.Start();
 		var posted = new List<OnPMReceived>();
 		Message<OnPMReceived>.Add(posted.Add);
 		Script("<PM(NOPE)>\n<SetState(Radio, Hidden)>", 1);
@@ -98,13 +90,13 @@ public class SceneTests
 	[Fact]
 	public void PhabletOpensSwitchesTabsAppliesFontSlidersAndCloses()
 	{
-		Start();
+		Harness.Start();
 		string settings = Paths.ResourcesPath + Paths.SettingsPath;
 		string saved = File.ReadAllText(settings);
 		try
 		{
 			Program.Inspector("TogglePhablet", new string[0]);
-			Harness.Run(1);
+			Program.Wait(1);
 			Assert.Equal(PhabletGUI.States.open, PhabletGUI.ii.state);
 			Assert.True(CutsceneCamera.ii.cam.enabled);
 			Program.Button("QuestsTab");
@@ -119,7 +111,7 @@ public class SceneTests
 			Assert.Equal("Typewriter", DialogueGUI.ii.Buttons[0].buttonText.font.name);
 
 			Program.Inspector("TogglePhablet", new string[0]);
-			Harness.Run(1);
+			Program.Wait(1);
 			Assert.Equal(PhabletGUI.States.closed, PhabletGUI.ii.state);
 			Assert.False(Scene.Get<Canvas>("PhabletCanvas").enabled);
 			Assert.False(CutsceneCamera.ii.cam.enabled);
@@ -133,7 +125,7 @@ public class SceneTests
 	[Fact]
 	public void CameraScriptsCloseOnPanZoomOverlayAndBackToDefault()
 	{
-		Start();
+		Harness.Start();
 		Camera cam = CutsceneCamera.ii.cam;
 		Script("<CloseOn(Globe)>\n<ShowOverlay()>", 0.3f);
 		Assert.Equal(new Vector3(4, -1.5f, 0), cam.transform.position);
@@ -152,14 +144,14 @@ public class SceneTests
 	[Fact]
 	public void ObjectScriptsMessageShakeHideStateCollidersAnimateLookPlaceMove()
 	{
-		Start();
+		Harness.Start();
 		Transform cam = CutsceneCamera.ii.transform;
 		Script("<ScreenMessage(Breaking, news, 1)>", 0.5f);
 		Assert.Equal("Breaking", Scene.Get<Text>("MessageTitle").text);
 		Assert.True(Scene.Get<Text>("MessageTitle").color.a > 0);
 		Script("<ScreenShake(3, 0.5, 1)>", 0.3f);
 		Assert.NotEqual(Vector3.zero, cam.position);
-		Harness.Run(1);
+		Program.Wait(1);
 		Assert.Equal(Vector3.zero, cam.position);
 
 		Script("<Hide(Radio)>", 0.2f);
@@ -179,10 +171,10 @@ public class SceneTests
 	[Fact]
 	public void FadeOutAndInMoveTheOverlayAtTheirSpeed()
 	{
-		Start();
+		Harness.Start();
 		Script("<FadeOut(5)>", 0.1f);
 		Assert.InRange(Alpha("FadeCanvas"), 0.3f, 0.8f);
-		Harness.Run(0.15f);
+		Program.Wait(0.15f);
 		Assert.Equal(1, Alpha("FadeCanvas"));
 		Script("<FadeIn(10)>", 0.1f);
 		Assert.Equal(0, Alpha("FadeCanvas"));
@@ -191,9 +183,9 @@ public class SceneTests
 	[Fact]
 	public void SmallBehavioursStarfieldParticlesSortingLayerCameraBoundsAnimatorParamAndHoverMargin()
 	{
-		Start();
+		Harness.Start();
 		float x = Scene.Find("Starfield1").transform.position.x;
-		Harness.Run(0.5f);
+		Program.Wait(0.5f);
 		Assert.True(Scene.Find("Starfield1").transform.position.x < x);
 		Assert.Equal(0.5f, Scene.Get<ParticleSystem>("Dust").playbackSpeed);
 
@@ -202,7 +194,7 @@ public class SceneTests
 		Assert.Equal(5, Scene.Get<MeshRenderer>("Sign").sortingOrder);
 
 		CutsceneCamera.ii.transform.position = new Vector3(8, 4, 0);
-		Harness.Run(Harness.Step);
+		Program.Wait(Program.Step);
 		Assert.Equal(new Vector3(1.111f, 0, 0), CutsceneCamera.ii.transform.position);
 
 		Animator lamp = Scene.Get<Animator>("Lamp");

@@ -11,13 +11,6 @@ public class ScriptTests
 {
 	static readonly string[] None = new string[0];
 
-	/// <summary>A fresh scene with its intro script played out.</summary>
-	static void Start()
-	{
-		Harness.Build();
-		Harness.Run(9);
-	}
-
 	static ObjectStates State(string name)
 	{
 		return Scene.Get<InteractiveObject>(name).State;
@@ -26,7 +19,7 @@ public class ScriptTests
 	[Fact]
 	public void ScriptSpeaksAsItsActorWithVariablesAndRunsLinesByRunCountAndQuestTags()
 	{
-		Start();
+		Harness.Start();
 		Room room = RoomManager.ii.ActiveRoom;
 		InteractiveObject globe = Scene.Get<InteractiveObject>("Globe");
 		globe.Properties["Color"] = "blue";
@@ -36,12 +29,12 @@ public class ScriptTests
 			scriptText = "::Editor:: The globe is %Color, %Size.\n[1] [FindKey.P.Count = 1]\n[2] [FindKey.P.Count = 5]\n"
 				+ "[FindKey.P.Count += 1]\n[FindKey.P.Count == 2] <SetState(Radio, Hidden)>\n[FindKey.P.Count == 5] <SetState(Lamp, Hidden)>\n[1^]"
 		}.Begin();
-		Harness.Run(0.2f);
+		Program.Wait(0.2f);
 		Text speech = ActorSpeech.ii.ActorSpeechTextUI;
 		Assert.Equal("The globe is blue, %Size.", speech.text.Trim());
 		Assert.Equal(Color.yellow, speech.color);
 
-		Harness.Run(6);
+		Program.Wait(6);
 		Assert.True(QuestManager.ii.GetQuest("FindKey").Properties["Count"] == 2);
 		Assert.Equal(ObjectStates.Hidden, State("Radio"));
 		Assert.Equal(ObjectStates.Interactive, State("Lamp"));
@@ -51,9 +44,9 @@ public class ScriptTests
 	[Fact]
 	public void FullfilledTagsReadAndWriteTheQuestsFullfilledConditions()
 	{
-		Start();
+		Harness.Start();
 		Program.RunScript("[FindKey.F.Seen = 1]\n[FindKey.F.Seen += 2]\n[FindKey.F.Seen == 3] <SetState(Radio, Hidden)>");
-		Harness.Run(1);
+		Program.Wait(1);
 		Quest q = QuestManager.ii.GetQuest("FindKey");
 		Assert.True(q.FullfilledConditions["Seen"] == 3);
 		Assert.False(q.Properties.ContainsKey("Seen"));
@@ -63,35 +56,34 @@ public class ScriptTests
 	[Fact]
 	public void ExaminingAnObjectRunsItsObjectEventCutscene()
 	{
-		Start();
-		Program.Point("Window");
-		Program.Click();
+		Harness.Start();
+		Harness.Click("Window");
 		Program.Button("Examine");
-		Harness.Run(0.1f);
+		Program.Wait(0.1f);
 		Assert.NotEqual("Window", Scene.Get<Text>("MessageTitle").text);
-		Harness.Run(0.4f);
+		Program.Wait(0.4f);
 		Assert.Equal("Window", Scene.Get<Text>("MessageTitle").text);
 	}
 
 	[Fact]
 	public void MusicPlaysTheClipAskedForStopsAndFadesOut()
 	{
-		Start();
+		Harness.Start();
 		AudioSource audio = JukeBox.ii.audioSource;
 		Assert.Equal("Newsroom Theme", audio.clip.name);
 		Program.RunScript("<MusicPlay(1)>");
-		Harness.Run(0.5f);
+		Program.Wait(0.5f);
 		Assert.Equal("Interview Blues", audio.clip.name);
 		Assert.True(audio.isPlaying);
 
 		Program.RunScript("<MusicStop()>");
-		Harness.Run(0.5f);
+		Program.Wait(0.5f);
 		Assert.False(audio.isPlaying);
 
 		Program.RunScript("<MusicPlay(0)>\n<MusicFadeOut()>");
-		Harness.Run(0.3f);
+		Program.Wait(0.3f);
 		Assert.InRange(audio.volume, 0.01f, 0.99f);
-		Harness.Run(1.5f);
+		Program.Wait(1.5f);
 		Assert.False(audio.isPlaying);
 		Assert.Equal("Stopped", JukeBox.ii.State);
 	}
@@ -99,19 +91,19 @@ public class ScriptTests
 	[Fact]
 	public void ConsoleLoadGameRestoresWhatSaveGameStored()
 	{
-		Start();
+		Harness.Start();
 		Transform player = Player.ii.transform;
 		Vector3 saved = player.position;
 		Program.Inspector("SaveGame", None);
 		Program.RunScript("<SetState(Radio, Hidden)>");
 		Program.PointAt(new Vector3(2, -3, 0));
 		Program.Click();
-		Harness.Run(4);
+		Program.Wait(4);
 		Assert.NotEqual(saved, player.position);
 		Assert.Equal(ObjectStates.Hidden, State("Radio"));
 
 		Program.Inspector("LoadGame", None);
-		Harness.Run(1);
+		Program.Wait(1);
 		Assert.Equal(saved, player.position);
 		Assert.Equal(ObjectStates.Interactive, State("Radio"));
 		Assert.Same(Scene.Get<Room>("InterviewRoom"), RoomManager.ii.ActiveRoom);
@@ -120,14 +112,14 @@ public class ScriptTests
 	[Fact]
 	public void ConsoleButtonsUpdateAQuestSetAPropertyAndReceiveAPM()
 	{
-		Start();
+		Harness.Start();
 		Program.Inspector("UpdateQuest", new[] { "FindKey", "KeyFound", "true" });
 		Assert.Equal("Completed", QuestManager.ii.GetQuest("FindKey").State);
 		Program.Inspector("SetProperty", new[] { "Globe", "Color", "blue" });
 		Assert.Equal("blue", Scene.Get<InteractiveObject>("Globe").Properties["Color"].ToString());
 
 		Program.Inspector("ReceivePM", new[] { "MAIL001", "DEFAULT" });
-		Harness.Run(1);
+		Program.Wait(1);
 		Assert.True(Scene.Get<Canvas>("PMCanvas").enabled);
 		Assert.Equal("Editor", Scene.Get<Text>("PMUser").text);
 	}

@@ -13,9 +13,9 @@ public class WalkTests
 		Program.PointAt(target);
 		Program.Click();
 		var track = new List<Vector3>();
-		for (float t = 0; t < seconds; t += Harness.Step)
+		for (float t = 0; t < seconds; t += Program.Step)
 		{
-			Harness.Run(Harness.Step);
+			Program.Wait(Program.Step);
 			track.Add(Pos);
 		}
 		return track;
@@ -24,19 +24,19 @@ public class WalkTests
 	[Fact]
 	public void PointingAtAnObjectShowsItsLabel()
 	{
-		ActionTestsHelp.Start();
+		Harness.Start();
 		Program.PointAt(Scene.Get<Collider2D>("Desk").bounds.center);
-		Harness.Run(Harness.Step);
+		Program.Wait(Program.Step);
 		Assert.Equal("Desk", HotSpotsGUI.ii.HotspotText);
 		Program.PointAt(new Vector2(-3, -4));
-		Harness.Run(Harness.Step);
+		Program.Wait(Program.Step);
 		Assert.Equal("", HotSpotsGUI.ii.HotspotText);
 	}
 
 	[Fact]
 	public void KeysWalkUntilTheWallAndOntoAnObject()
 	{
-		ActionTestsHelp.Start();
+		Harness.Start();
 		Controls.ii.inputType = InputType.Keyboard;
 		Program.Key("left", 4f);
 		Assert.True(Player.ii.COLLIDING);
@@ -52,34 +52,25 @@ public class WalkTests
 		Assert.Equal("Globe", HotSpotsGUI.ii.HotspotText);
 	}
 
-	[Fact]
-	public void ClickOnTheFloorWalksThere()
-	{
-		ActionTestsHelp.Start();
-		WalkTo(new Vector2(-3, -4), 2f);
-		Assert.Equal(-3f, Pos.x, 3);
-		Assert.Equal(-4f, Pos.y, 3);
-		Assert.False(Player.ii.WALKING);
-	}
-
-	/// <summary>The desk cuts a notch into the floor: the A* path goes under it, never through.</summary>
+	/// <summary>A click on the floor walks there; the desk cuts a notch into the floor: the A* path goes under it, never through.</summary>
 	[Fact]
 	public void WalkGoesAroundAnObstacle()
 	{
-		ActionTestsHelp.Start();
+		Harness.Start();
 		List<Vector3> track = WalkTo(new Vector2(4, -3), 5f);
 		// Diagonal steps may clip the notch's corners by less than a node.
 		Assert.DoesNotContain(track, p => p.x > -1.25f && p.x < 1.25f && p.y > -3.05f);
 		Assert.Contains(track, p => p.y < -3.3f);
 		Assert.Equal(4f, Pos.x, 3);
 		Assert.Equal(-3f, Pos.y, 3);
+		Assert.False(Player.ii.WALKING);
 	}
 
 	/// <summary>A click above the floor walks to the floor's edge below it, not off the floor.</summary>
 	[Fact]
 	public void UnwalkableTargetStopsOnTheFloorEdge()
 	{
-		ActionTestsHelp.Start();
+		Harness.Start();
 		WalkTo(new Vector2(-3, 0), 3f);
 		Assert.InRange(Pos.y, -2.5f, -2f);
 		Assert.InRange(Pos.x, -3.25f, -2.75f);

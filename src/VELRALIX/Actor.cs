@@ -177,7 +177,7 @@ namespace VELRALIX
 		/// <summary>
 		/// Flips the actor when dx points the other way; the player flips through PlayerMovement.
 		/// </summary>
-		void Face(float dx)
+		internal void Face(float dx)
 		{
 			if(dx == 0f || (dx > 0f) == FACINGRIGHT)
 			{

@@ -119,10 +119,7 @@ namespace VELRALIX
 			{
 				movement = 1f;
 			}
-			if(movement != 0f && (movement > 0f) != Player.ii.FACINGRIGHT)
-			{
-				PlayerMovement.ii.Flip();
-			}
+			Player.ii.Face(movement);
 			PlayerMovement.ii.SetMovement(movement);
 
 			InteractiveObject obj = Player.ii.FocusedObject;

@@ -40,10 +40,11 @@ namespace VELRALIX
 				string line = raw.Trim();
 				if(line.StartsWith("#"))
 				{
+					string nodeID = line.Substring(1).Trim();
 					node = new Node();
-					nodes[line.Substring(1).Trim()] = node;
+					nodes[nodeID] = node;
 					if(id == null)
-						id = line.Substring(1).Trim();
+						id = nodeID;
 				}
 				else if(node != null && line.StartsWith(">"))
 				{

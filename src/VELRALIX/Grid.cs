@@ -74,11 +74,11 @@ namespace VELRALIX
 		}
 
 		/// <summary>
-		/// The up to eight nodes around the given one.
+		/// The up to eight nodes around the given one, which comes from GetNodeFromWorldPoint, so the
+		/// grid is built already.
 		/// </summary>
 		public List<VELRALIX_Node> GetNeighBours(VELRALIX_Node node)
 		{
-			Build();
 			List<VELRALIX_Node> neighbours = new List<VELRALIX_Node>();
 			for(int x = node.gridX - 1; x <= node.gridX + 1; x++)
 			{

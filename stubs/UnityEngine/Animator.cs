@@ -35,15 +35,23 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (state == null) Enter(defaultState);
-				if (state != defaultState && clipLength > 0f && Time.time - enteredAt >= clipLength) Enter(defaultState);
+				Settle();
 				return state;
 			}
 		}
 
 		void Update()
 		{
-			string s = currentState;
+			Settle();
+		}
+
+		/// <summary>
+		/// Enters defaultState at first, and again once a triggered state has lasted clipLength.
+		/// </summary>
+		void Settle()
+		{
+			if (state == null) Enter(defaultState);
+			if (state != defaultState && clipLength > 0f && Time.time - enteredAt >= clipLength) Enter(defaultState);
 		}
 
 		void Enter(string next)
@@ -71,7 +79,7 @@ namespace UnityEngine
 		/// </summary>
 		public void SetTrigger(string name)
 		{
-			string s = currentState;
+			Settle();
 			Enter(name);
 		}
 
@@ -86,7 +94,7 @@ namespace UnityEngine
 
 		public bool GetBool(string name)
 		{
-			string s = currentState;
+			Settle();
 			bool v;
 			return bools.TryGetValue(name, out v) && v;
 		}

@@ -61,7 +61,7 @@ namespace UnityEngine
 		static List<Component> Live()
 		{
 			var l = new List<Component>();
-			foreach (GameObject go in objects.ToArray()) l.AddRange(go.comps);
+			foreach (GameObject go in objects) l.AddRange(go.comps);
 			return l;
 		}
 

@@ -29,7 +29,7 @@ namespace UnityEngine
 		/// <summary>The first component of the type on an active object, in creation order.</summary>
 		public static Object FindObjectOfType(Type type)
 		{
-			foreach (GameObject go in Engine.objects.ToArray())
+			foreach (GameObject go in Engine.objects)
 				if (go.activeInHierarchy)
 					foreach (Component c in go.comps)
 						if (type.IsInstanceOfType(c)) return c;

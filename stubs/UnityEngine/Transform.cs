@@ -25,14 +25,12 @@ namespace UnityEngine
 			get
 			{
 				if (parentRaw is null) return _localPosition;
-				Vector3 p = parentRaw.position, s = Mul(parentRaw.lossyScale, _localPosition);
-				return new Vector3(p.x + s.x, p.y + s.y, p.z + s.z);
+				return parentRaw.position + Mul(parentRaw.lossyScale, _localPosition);
 			}
 			set
 			{
 				if (parentRaw is null) { _localPosition = value; return; }
-				Vector3 p = parentRaw.position;
-				_localPosition = Div(new Vector3(value.x - p.x, value.y - p.y, value.z - p.z), parentRaw.lossyScale);
+				_localPosition = Div(value - parentRaw.position, parentRaw.lossyScale);
 			}
 		}
 
@@ -75,8 +73,7 @@ namespace UnityEngine
 
 		public void Translate(Vector3 translation)
 		{
-			Vector3 p = position;
-			position = new Vector3(p.x + translation.x, p.y + translation.y, p.z + translation.z);
+			position += translation;
 		}
 
 		/// <summary>Swaps this transform for one of another type (AddComponent of a RectTransform).</summary>
