@@ -39,11 +39,19 @@ public class ActionTests
 	[Fact]
 	public void StartEntersTheActiveRoomAndEndsTheOpening()
 	{
-		Harness.Start();
+		Harness.Build();
+		// Issue 10.2: the intro is a cutscene: a click neither walks nor opens a popup.
+		Program.Wait(1);
+		Program.PointAt(new Vector2(3, -4));
+		Program.Click();
+		Harness.Click("Desk");
+		Program.Wait(1);
+		Assert.Equal(-6f, Player.ii.transform.position.x);
+		Assert.False(ActionsPopup.ii.IsOpen());
+		Program.Wait(8);
 		Room room = Scene.Get<Room>("InterviewRoom");
 		Assert.Same(room, RoomManager.ii.ActiveRoom);
 		Assert.Equal(GameMode.Normal, GameState.ii.GAME_MODE);
-		Assert.False(GameState.ii.CUTSCENE);
 		Assert.Same(Scene.Get<VELRALIX.Grid>("InterviewRoom Walkable Area"), WalkableArea.ii.grid);
 		Assert.True(Inventory.ii.inventoryCanvas.enabled);
 		Assert.Equal("Started", QuestManager.ii.GetQuest("FindKey").State);
@@ -95,12 +103,15 @@ public class ActionTests
 		ActionTestsHelp.Do(container, "Examine");
 		Program.Wait(3f);
 		Assert.True(GameState.ii.CLOSE_UP || GameState.ii.EXAMINE_ZOOM);
+		// Issue 10.1: the action's cutscene shows the zoom through the cutscene camera.
+		Assert.True(CutsceneCamera.ii.cam.enabled);
 		Assert.Equal(text, ActionTestsHelp.Do(child, "Examine"));
 		ActionTestsHelp.Skip();
 		Scene.Get<UnityEngine.UI.Button>(close).onClick.Invoke();
 		Program.Wait(3f);
 		Assert.False(GameState.ii.CLOSE_UP || GameState.ii.EXAMINE_ZOOM);
 		Assert.Equal(GameMode.Normal, GameState.ii.GAME_MODE);
+		Assert.False(CutsceneCamera.ii.cam.enabled);
 	}
 
 	[Fact]
@@ -289,5 +300,15 @@ public class ActionTests
 		Program.Wait(1.2f);
 		Assert.Equal("REST", mouth.currentState);
 		Assert.False(Player.ii.TALKING);
+		// Issue 10.4: a click skips a voiced line too; the player doesn't walk.
+		Program.RunScript("[#intro01]::Player:: Again.");
+		Program.Wait(0.3f);
+		Program.PointAt(new Vector2(-3, -4));
+		Program.Click();
+		Assert.Equal("", ActionTestsHelp.Said);
+		Assert.False(Player.ii.voice.isPlaying);
+		Program.Wait(0.3f);
+		Assert.Equal("REST", mouth.currentState);
+		Assert.Equal(-6f, Player.ii.transform.position.x);
 	}
 }

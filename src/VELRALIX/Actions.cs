@@ -104,7 +104,7 @@ namespace VELRALIX
 			}
 			else
 			{
-				gs.SetCutsceneActiveAction(this);
+				gs.StartCutscene(this);
 				gs.PERFORMING_ACTION = true;
 			}
 

@@ -52,7 +52,8 @@ namespace VELRALIX
 
 		/// <summary>
 		/// Shows the line in the speech text with the mouth talking, waits the reading time or a
-		/// skip, then clears it. A voiced line is lip-synced and lasts as long as its clip.
+		/// skip, then clears it. A voiced line is lip-synced and lasts as long as its clip or until a
+		/// skip stops its voice.
 		/// </summary>
 		public IEnumerator ISay(string text, string speechID = "")
 		{
@@ -66,7 +67,18 @@ namespace VELRALIX
 			{
 				voice.clip = clip;
 				voice.Play();
-				yield return StartCoroutine(mouth.ILipSync(voice, phonemeFiles.Find(p => p.name == speechID)));
+				IEnumerator lipSync = mouth.ILipSync(voice, phonemeFiles.Find(p => p.name == speechID));
+				StartCoroutine(lipSync);
+				while(voice.isPlaying && !skipText)
+				{
+					yield return null;
+				}
+				if(skipText)
+				{
+					voice.Stop();
+					StopCoroutine(lipSync);
+					mouth.StopTalking();
+				}
 			}
 			else
 			{

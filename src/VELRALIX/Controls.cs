@@ -7,8 +7,8 @@ namespace VELRALIX
 	/// <summary>
 	/// Reads the player's input each frame. Mouse: hover shows the hotspot label, a click on an
 	/// object focuses it and combines, opens the popup or runs its one-click action, a click on the
-	/// floor walks there, a click while someone speaks skips the line. Keyboard: left/right walk,
-	/// HotSpotsGUI's keys act on the focused object.
+	/// floor walks there, a click while someone speaks skips the line. Keyboard: left/right walk
+	/// (Keyboard mode only), HotSpotsGUI's keys act on the focused object.
 	/// </summary>
 	public class Controls : BaseBehaviour
 	{
@@ -40,13 +40,13 @@ namespace VELRALIX
 		}
 
 		/// <summary>
-		/// False while the popup, phablet, datalog reader, a dialogue, a speech or an action has
-		/// the game. Inside examine zoom or close-up the zoom's own action doesn't count.
+		/// False while a cutscene, the popup, phablet, datalog reader, a dialogue, a speech or an
+		/// action has the game. Inside examine zoom or close-up the zoom's own action doesn't count.
 		/// </summary>
 		bool CanAct()
 		{
 			GameState gs = GameState.ii;
-			return !ActionsPopup.ii.IsOpen() && !gs.CUTSCENE && !gs.BUSY && !gs.PHABLET_OPEN && !gs.DATALOG_READER_OPEN
+			return !ActionsPopup.ii.IsOpen() && gs.GAME_MODE != GameMode.Cutscene && !gs.BUSY && !gs.PHABLET_OPEN && !gs.DATALOG_READER_OPEN
 				&& !gs.DIALOG && !gs.SOMEONETALKING && !gs.PERFORMING_IN_ZOOM_ACTION && !gs.PERFORMING_IN_CLOSE_UP_ACTION
 				&& (!gs.PERFORMING_ACTION || gs.EXAMINE_ZOOM || gs.CLOSE_UP);
 		}
@@ -110,12 +110,14 @@ namespace VELRALIX
 				PlayerMovement.ii.SetMovement(0f);
 				return;
 			}
+			// The arrows walk only in Keyboard mode, where PlayerMovement checks the walls.
 			float movement = 0f;
-			if(Input.GetKey(KeyCode.LeftArrow))
+			bool arrows = inputType == InputType.Keyboard;
+			if(arrows && Input.GetKey(KeyCode.LeftArrow))
 			{
 				movement = -1f;
 			}
-			if(Input.GetKey(KeyCode.RightArrow))
+			if(arrows && Input.GetKey(KeyCode.RightArrow))
 			{
 				movement = 1f;
 			}
