@@ -80,6 +80,8 @@ public static class Scene
 		Obj("Chair", final.gameObject, 2, -2.5f, 1, 1.5f).AddComponent<Examinable>().examineText = new[] { "The interview chair. My chair." };
 		back.targetExit = door;
 		door.targetExit = back;
+		// What Exit.Reset leaves in a scene: the player walks to the door before leaving.
+		door.MoveActorBeforeAction = back.MoveActorBeforeAction = true;
 		Get<InteractiveObject>("FinalDoor").sweetSpotCoordinates = new Vector2(1, -1.5f);
 		BuildActors(interview);
 
@@ -256,15 +258,23 @@ public static class Scene
 		popup.Title = Label("PopupTitle", c);
 		popup.panel = Ui("PopupPanel", c);
 		popup.buttonSize = 60;
-		popup.buttons = new Button[6];
+		popup.buttons = new Button[7];
 		for (int i = 0; i < popup.buttons.Length; i++)
 		{
 			int n = i;
-			Button b = MakeButton("Action" + i, popup.panel, () => { ActionsPopup.ii.OnButtonClicked(n); ActionsPopup.ii.GetClickedAction(n); });
-			b.image.sprite = null;
+			// The last button is the popup's own close button: Hide never deactivates it and its action, None, only hides.
+			bool close = i == popup.buttons.Length - 1;
+			Button b = MakeButton(close ? "Close" : "Action" + i, popup.panel, () => { ActionsPopup.ii.OnButtonClicked(n); ActionsPopup.ii.GetClickedAction(n); });
 			b.gameObject.AddComponent<PointerRelay>().Set(() => ActionsPopup.ii.OnButtonEnter(n), () => ActionsPopup.ii.OnButtonExit(n));
 			popup.buttons[i] = b;
-			popup.PopUpButtonsList.Add(new ActionsPopup.PopUpButtons { buttonIndex = i, buttonObject = b });
+			var entry = new ActionsPopup.PopUpButtons { buttonIndex = i, buttonObject = b };
+			if (close)
+			{
+				entry.buttonAction = ActorActions.None;
+				entry.Sprites = Sprites("Close");
+			}
+			b.image.sprite = close ? entry.Sprites.idle : null;
+			popup.PopUpButtonsList.Add(entry);
 		}
 
 		c = MakeCanvas("InventoryCanvas", true).gameObject;
@@ -504,6 +514,7 @@ public static class Scene
 		GameObject key = Obj("Key", r, -5.5f, -3.6f, 0.5f, 0.3f);
 		key.AddComponent<Examinable>().examineText = new[] { "A small brass key." };
 		Item keyItem = key.AddComponent<Item>();
+		keyItem.MoveActorBeforeAction = true;
 		keyItem.inventorySprite = new Sprite("Key_inventory", 1, 1);
 		keyItem.afterTakeEvents.Add(Line("A key! [FindKey.P.KeyFound = true]\n<QuestUpdate(FindKey, I found a key.)>"));
 		var combine = new Item.TargetItems { TargetObject = cabinet.GetComponent<InteractiveObject>(), destroyAfterCombine = Item.DestroyAfterCombine.This };
@@ -583,6 +594,8 @@ public static class Scene
 		GameObject go = Make("Player", root, -6, -3);
 		Player player = go.AddComponent<Player>();
 		player.Name = "me";
+		// The state its layer (0) says: not a hotspot, so a load keeps it so.
+		player.State = ObjectStates.NonInteractive;
 		player.bodyAnimator = go.AddComponent<Animator>();
 		player.bodySpriteRenderer = go.AddComponent<SpriteRenderer>();
 		player.bodySpriteRenderer.sprite = new Sprite("Player", 1, 3);

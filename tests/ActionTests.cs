@@ -64,7 +64,8 @@ public class ActionTests
 		Harness.Click("Plant");
 		Assert.True(ActionsPopup.ii.IsOpen());
 		Assert.Equal("Plant", ActionsPopup.ii.Title.text);
-		Assert.Equal(new[] { "Examine_idle", "Pick_idle" },
+		// Issue 11.1: the popup's own close button shows with the object's actions.
+		Assert.Equal(new[] { "Examine_idle", "Pick_idle", "Close_idle" },
 			ActionsPopup.ii.buttons.Where(b => b.isActiveAndEnabled && b.image.sprite != null).Select(b => b.image.sprite.name).ToArray());
 		string said = ActionTestsHelp.Do("Plant", "Examine");
 		Assert.False(ActionsPopup.ii.IsOpen());
@@ -175,7 +176,12 @@ public class ActionTests
 	{
 		Harness.Start();
 		Item key = Scene.Get<Item>("Key");
-		Assert.Equal("A key!", ActionTestsHelp.Do("Key", "Take").Trim());
+		// Issue 11.2: the player walks to the key before taking it.
+		Vector2 spot = key.GetComponent<InteractiveObject>().SweetSpot;
+		ActionTestsHelp.Do("Key", "Take");
+		Program.Wait(0.5f);
+		Assert.Equal(spot, (Vector2)Player.ii.transform.position);
+		Assert.Equal("A key!", ActionTestsHelp.Said.Trim());
 		Assert.Same(key, Inventory.ii.slots[0].item);
 		Assert.True(Scene.Get<UnityEngine.UI.Image>("Slot0Item").enabled);
 		Assert.Equal("Key_inventory", Scene.Get<UnityEngine.UI.Image>("Slot0Item").sprite.name);
@@ -193,6 +199,7 @@ public class ActionTests
 		}
 		Scene.Get<Item>("Key").afterTakeEvents.Clear();
 		ActionTestsHelp.Do("Key", "Take");
+		Program.Wait(0.5f);
 		Assert.Equal("I can't carry any more objects!", ActionTestsHelp.Said);
 		Assert.DoesNotContain(Inventory.ii.slots, s => s.item == Scene.Get<Item>("Key"));
 	}
@@ -215,7 +222,7 @@ public class ActionTests
 		Program.Wait(Program.Step);
 		Assert.Equal("Use Key with Cabinet", HotSpotsGUI.ii.HotspotText);
 		Program.Click();
-		Program.Wait(0.5f);
+		Program.Wait(5f);   // the player walks to the cabinet with the key first
 		Assert.Equal("The key fits.", ActionTestsHelp.Said);
 		ActionTestsHelp.Skip();
 		Program.Wait(0.5f);
@@ -232,7 +239,7 @@ public class ActionTests
 		Scene.Get<UnityEngine.UI.Button>("Slot0").onClick.Invoke();
 		Scene.Get<UnityEngine.UI.Button>("Slot0Combine").onClick.Invoke();
 		Harness.Click("Plant");
-		Program.Wait(0.5f);
+		Program.Wait(1.5f);   // the player walks to the plant with the key first
 		Assert.Contains(ActionTestsHelp.Said, Defaults.ii.UnUsableDefaults);
 		ActionTestsHelp.Skip();
 		Assert.Same(Scene.Get<Item>("Key"), Inventory.ii.slots[0].item);
@@ -246,6 +253,10 @@ public class ActionTests
 		Harness.Start();
 		Program.RunScript("<Unlock(Door)>");
 		Program.Wait(0.5f);
+		// Issue 11.1: the closed door's popup holds only its close button, which gives the game back.
+		Harness.Click("Door");
+		Program.Button("Close");
+		Assert.False(ActionsPopup.ii.IsOpen());
 		Controls.ii.inputType = InputType.Keyboard;
 		Player.ii.transform.position = new Vector3(7.5f, -3f, 0);
 		Program.Wait(Program.Step);
@@ -253,14 +264,20 @@ public class ActionTests
 		Program.Wait(0.5f);
 		Assert.Equal(OpenableStates.Open, Scene.Get<Openable>("Door").OpenableState);
 		Controls.ii.inputType = InputType.KeyboardAndMouse;
+		// Issue 11.2: from across the room the player walks to the door's sweet spot, then the fade begins.
+		Player.ii.transform.position = new Vector3(-4f, -4f, 0);
 		Harness.Click("Door");
 		Program.Button("Exit");
 		float darkest = 0;
-		for (int i = 0; i < 60; i++)
+		Vector3 atFade = Vector3.zero;
+		for (int i = 0; i < 200; i++)
 		{
 			Program.Wait(Program.Step);
+			if (darkest == 0)
+				atFade = Player.ii.transform.position;
 			darkest = System.Math.Max(darkest, CameraEffects.ii.overlay.alpha);
 		}
+		Assert.Equal(new Vector3(7f, -2.5f, 0), atFade);
 		Assert.Equal(1f, darkest);
 		Assert.Equal(0f, CameraEffects.ii.overlay.alpha);
 		Assert.Same(Scene.Get<Room>("FinalRoom"), RoomManager.ii.ActiveRoom);

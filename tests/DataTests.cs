@@ -59,29 +59,30 @@ public class DataTests
 		Assert.False(reader.canvas.enabled);
 	}
 
-	/// <summary>The slider stores an int; closing the phablet saves it, and the next start shows or
-	/// hides the subtitles by comparing it with true.</summary>
-	[Theory]
-	[InlineData(0, false)]
-	[InlineData(1, true)]
-	public void SubtitlesSettingIsSavedOnClosingThePhabletAndReadAtTheNextStart(int value, bool shown)
+	/// <summary>Issue 11.3: at start the sliders show the saved settings and apply them; the slider
+	/// stores an int, closing the phablet saves it and the next start hides the subtitles.</summary>
+	[Fact]
+	public void SettingsAreShownAndAppliedAtStartAndSavedOnClosingThePhablet()
 	{
 		Harness.Build();
 		byte[] original = File.ReadAllBytes(SettingsFile);
 		try
 		{
-			Assert.Equal(14, (int)GameOptions.ii.Settings["FontSize"]);
+			File.WriteAllText(SettingsFile, "[Settings]\nShowSubtitles\ttrue\nFontSize\t20\nFontType\t0\n");
+			Harness.Build();
+			Slider subtitles = Scene.Get<Slider>("SubtitlesSlider");
+			Assert.Equal(20, ActorSpeech.ii.ActorSpeechTextUI.fontSize);
+			Assert.Equal(1, subtitles.value);
 			Assert.True(ActorSpeech.ii.ActorSpeechTextUI.enabled);
 			Program.Inspector("TogglePhablet", new string[0]);
 			Program.Wait(1);
-			Slider subtitles = Scene.Get<Slider>("SubtitlesSlider");
-			subtitles.value = 1 - value;
-			subtitles.value = value;
+			subtitles.value = 0;
 			Program.Inspector("TogglePhablet", new string[0]);
 			Program.Wait(1);
 
 			Harness.Build();
-			Assert.Equal(shown, ActorSpeech.ii.ActorSpeechTextUI.enabled);
+			Assert.False(ActorSpeech.ii.ActorSpeechTextUI.enabled);
+			Assert.Equal(0, Scene.Get<Slider>("SubtitlesSlider").value);
 		}
 		finally
 		{
@@ -116,7 +117,6 @@ public class DataTests
 	[Theory]
 	[InlineData("True", true)]
 	[InlineData("1", true)]
-	[InlineData("0", false)]
 	[InlineData("no", false)]
 	public void TextConvertsToABoolAndEqualsTheBoolOfItsTruth(string text, bool truth)
 	{

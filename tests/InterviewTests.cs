@@ -47,7 +47,7 @@ public class InterviewTests
 		Assert.Equal(OpenableStates.Open, door.OpenableState);
 		Harness.Click("Door");
 		Program.Button("Exit");
-		Program.Wait(3);
+		Program.Wait(7);
 		Assert.Same(Scene.Get<Room>("EndingRoom"), RoomManager.ii.ActiveRoom);
 		Assert.True(Scene.Get<Canvas>("EndingCanvas").enabled);
 		string review = Scene.Get<Text>("FinalReview").text;

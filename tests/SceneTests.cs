@@ -199,9 +199,9 @@ public class SceneTests
 
 		Animator lamp = Scene.Get<Animator>("Lamp");
 		Script("<Animate(Lamp, On)>", 0.2f);
-		Assert.True(lamp.GetBool("Lit"));
+		Assert.True(lamp.bools["Lit"]);
 		Script("<Animate(Lamp, Off)>", 0.2f);
-		Assert.False(lamp.GetBool("Lit"));
+		Assert.False(lamp.bools["Lit"]);
 
 		Program.Hover("GameTab", true);
 		Assert.Equal(12, Scene.Get<RectTransform>("GameTabLabel").offsetMin.x);

@@ -107,6 +107,10 @@ public class ScriptTests
 		Assert.Equal(saved, player.position);
 		Assert.Equal(ObjectStates.Interactive, State("Radio"));
 		Assert.Same(Scene.Get<Room>("InterviewRoom"), RoomManager.ii.ActiveRoom);
+		// Issue 11.4: the player is put back in its own state, not made a hotspot.
+		Program.Point("Player");
+		Program.Frame();
+		Assert.Equal("", HotSpotsGUI.ii.HotspotText);
 	}
 
 	[Fact]

@@ -147,6 +147,9 @@ namespace VELRALIX
       Inbox.mainMenuButton.onClick.AddListener(() => { MainMenuButtonPressed(Inbox); });
 
       Game.mainMenuButton.onClick.AddListener(() => { MainMenuButtonPressed(Game); });
+
+      // GameOptions read the settings file in Awake: the sliders show them and their handlers apply them.
+      UpdateSliders();
     }
 
     private void MainMenuButtonPressed(PhabletCategory cat)

@@ -92,13 +92,6 @@ namespace UnityEngine
 			bools[name] = value;
 		}
 
-		public bool GetBool(string name)
-		{
-			Settle();
-			bool v;
-			return bools.TryGetValue(name, out v) && v;
-		}
-
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			return new AnimatorStateInfo { shortNameHash = StringToHash(currentState) };
