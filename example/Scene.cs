@@ -265,6 +265,7 @@ public static class Scene
 			// The last button is the popup's own close button: Hide never deactivates it and its action, None, only hides.
 			bool close = i == popup.buttons.Length - 1;
 			Button b = MakeButton(close ? "Close" : "Action" + i, popup.panel, () => { ActionsPopup.ii.OnButtonClicked(n); ActionsPopup.ii.GetClickedAction(n); });
+			b.image.sprite = null;
 			b.gameObject.AddComponent<PointerRelay>().Set(() => ActionsPopup.ii.OnButtonEnter(n), () => ActionsPopup.ii.OnButtonExit(n));
 			popup.buttons[i] = b;
 			var entry = new ActionsPopup.PopUpButtons { buttonIndex = i, buttonObject = b };
@@ -272,8 +273,8 @@ public static class Scene
 			{
 				entry.buttonAction = ActorActions.None;
 				entry.Sprites = Sprites("Close");
+				b.image.sprite = entry.Sprites.idle;
 			}
-			b.image.sprite = close ? entry.Sprites.idle : null;
 			popup.PopUpButtonsList.Add(entry);
 		}
 
