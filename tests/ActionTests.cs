@@ -187,6 +187,16 @@ public class ActionTests
 		Assert.Equal("Key_inventory", Scene.Get<UnityEngine.UI.Image>("Slot0Item").sprite.name);
 		Assert.True(key.Taken);
 		Assert.Equal(Scene.Find("TemporalTrash").transform.position, key.transform.position);
+		// Issue 14: examining the item while "A key!" is said runs inside the take's cutscene.
+		Scene.Get<UnityEngine.UI.Button>("Slot0").onClick.Invoke();
+		Scene.Get<UnityEngine.UI.Button>("Slot0Examine").onClick.Invoke();
+		Program.Wait(6);
+		Assert.Equal(GameMode.Normal, GameState.ii.GAME_MODE);
+		Assert.False(CutsceneCamera.ii.cam.enabled);
+		Program.PointAt(new Vector2(2, -4));
+		Program.Click();
+		Program.Wait(3);
+		Assert.Equal(2f, Player.ii.transform.position.x, 2);
 	}
 
 	[Fact]

@@ -81,7 +81,8 @@ namespace VELRALIX
 
 		/// <summary>
 		/// The whole run. Inside examine zoom or close-up the zoom mode is left for the action and
-		/// entered again after it. An action that owns the cutscene ends it.
+		/// entered again after it. An action started while another performs runs inside that one's
+		/// cutscene, which the first action restores. An action that owns the cutscene ends it.
 		/// </summary>
 		public IEnumerator IExecute()
 		{
@@ -102,7 +103,7 @@ namespace VELRALIX
 			{
 				yield return gs.StartCoroutine(gs.IEnterInCloseUpAction());
 			}
-			else
+			else if(!wasPerforming)
 			{
 				gs.StartCutscene(this);
 				gs.PERFORMING_ACTION = true;
@@ -130,7 +131,7 @@ namespace VELRALIX
 					yield return gs.StartCoroutine(gs.IEnterCloseUpMode());
 				}
 			}
-			else
+			else if(!wasPerforming)
 			{
 				gs.GAME_MODE = gs.preActionGameMode;
 				gs.ClearCutsceneActiveAction();
