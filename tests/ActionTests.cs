@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using VELRALIX;
@@ -108,6 +109,12 @@ public class ActionTests
 		Assert.True(CutsceneCamera.ii.cam.enabled);
 		Assert.Equal(text, ActionTestsHelp.Do(child, "Examine"));
 		ActionTestsHelp.Skip();
+		// Issue 18.6: a dialogue inside leaves the camera to the action that shows it.
+		Program.RunScript("<StartDialogue(Dialogue)>");
+		Program.Wait(4f);
+		Program.Button("Bye.");
+		Program.Wait(1f);
+		Assert.True(CutsceneCamera.ii.cam.enabled);
 		Scene.Get<UnityEngine.UI.Button>(close).onClick.Invoke();
 		Program.Wait(3f);
 		Assert.False(GameState.ii.CLOSE_UP || GameState.ii.EXAMINE_ZOOM);
@@ -187,6 +194,11 @@ public class ActionTests
 		Assert.Equal("Key_inventory", Scene.Get<UnityEngine.UI.Image>("Slot0Item").sprite.name);
 		Assert.True(key.Taken);
 		Assert.Equal(Scene.Find("TemporalTrash").transform.position, key.transform.position);
+		// Issue 18.7: an item in the inventory can be combined, and no longer taken.
+		InteractiveObject keyObject = key.GetComponent<InteractiveObject>();
+		keyObject.FindModules();
+		Assert.Contains(ActorActions.Combine, keyObject.allowedActions);
+		Assert.DoesNotContain(ActorActions.Take, keyObject.allowedActions);
 		// Issue 14: examining the item while "A key!" is said runs inside the take's cutscene.
 		Scene.Get<UnityEngine.UI.Button>("Slot0").onClick.Invoke();
 		Scene.Get<UnityEngine.UI.Button>("Slot0Examine").onClick.Invoke();
@@ -337,5 +349,26 @@ public class ActionTests
 		Program.Wait(0.3f);
 		Assert.Equal("REST", mouth.currentState);
 		Assert.Equal(-6f, Player.ii.transform.position.x);
+
+		// Issue 18.2, 14, 20, 25: a tag after the speech ID, a comma-decimal culture, a time past
+		// the clip and a final newline.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			TextAsset phonemes = new TextAsset("MBP,0\nO,0.5\nE,1\nO,9\n");
+			phonemes.name = "intro01";
+			Player.ii.phonemeFiles[0] = phonemes;
+			Program.RunScript("[#intro01] [FindKey.P.Voiced = 1] ::Player:: Again.");
+			Program.Wait(0.7f);
+			Assert.Equal("E", mouth.currentState);
+			Assert.True(QuestManager.ii.GetQuest("FindKey").Properties["Voiced"] == 1);
+			Program.Wait(1.3f);
+			Assert.Equal("REST", mouth.currentState);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 }

@@ -64,12 +64,12 @@ public class ActionsPopup : BetterBehaviour
 		
 		Vector3 pos = Input.mousePosition;
 		// Each edge shifts the popup by one scaled button size. With width 1920, buttonSize 100,
-		// scale 1 and mouse x 1850, x becomes 1750. The top check adds 60 scaled units; with
-		// height 1080 and mouse y 1000, y becomes 840.
+		// scale 1 and mouse x 1850, x becomes 1750. The top check adds 60 units to the button size;
+		// with height 1080 and mouse y 1000, y becomes 840.
 		if(( pos.x +(buttonSize*canvas.scaleFactor)) > Screen.width ) pos.x = pos.x - (buttonSize*canvas.scaleFactor);
 		if(( pos.x - (buttonSize*canvas.scaleFactor)) < 0 ) pos.x = pos.x + (buttonSize*canvas.scaleFactor);
 		
-		if(( pos.y + (buttonSize+60*canvas.scaleFactor) ) > Screen.height ) pos.y = pos.y - buttonSize - (60.0f*canvas.scaleFactor); //Buttons hided by default, so this is needed
+		if(( pos.y + ((buttonSize+60)*canvas.scaleFactor) ) > Screen.height ) pos.y = pos.y - ((buttonSize+60.0f)*canvas.scaleFactor); //Buttons hided by default, so this is needed
 		if(( pos.y - (buttonSize*canvas.scaleFactor) ) < 0 ) pos.y = pos.y + (buttonSize*canvas.scaleFactor);
 		
 		panel.transform.position = pos;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 using Vexe.Runtime.Types;
 
 namespace VELRALIX
@@ -12,7 +13,7 @@ namespace VELRALIX
 		{ 
 			get 
 			{
-				if (GetComponent<Sprite>() != null) _sprite = GetComponent<Sprite>();
+				if (spriteRenderer != null) _sprite = spriteRenderer.sprite;
 				else _sprite = null; 
 				return _sprite; 
 			}
@@ -88,17 +89,20 @@ namespace VELRALIX
 					foreach (string line in splittedText) 
 					{
 						int firstCommaIndex = line.IndexOf(',');
+						// A line without a comma, such as the empty one after a final newline, is skipped.
+						if (firstCommaIndex < 0) continue;
 						string phoneme = line.Substring(0, firstCommaIndex);
 						string startTimeString = line.Substring(firstCommaIndex + 1);
 						// Only the first comma splits, and later commas become dots, so "O,1,25"
 						// gives phoneme O at 1.25 s.
-						float startTime = float.Parse(startTimeString.Replace(',', '.'));
+						float startTime = float.Parse(startTimeString.Replace(',', '.'), CultureInfo.InvariantCulture);
 						
 						// Upper-cased, so the animator's trigger names must be upper case.
 						animator.SetTrigger(phoneme.ToUpper());
 
-						// Polled every timeBetweenPhonemeCheck seconds rather than every frame.
-						while (audio.time < startTime) 
+						// Polled every timeBetweenPhonemeCheck seconds rather than every frame, and
+						// given up when the audio stops before that time.
+						while (audio.isPlaying && audio.time < startTime) 
 						{
 							yield return new WaitForSeconds(timeBetweenPhonemeCheck);
 						}

@@ -281,7 +281,7 @@ namespace VELRALIX
         {
             if (GenerateEvents)
             {
-                Message.Post<OnInteractiveObjectAction>(new OnInteractiveObjectAction(action));
+                Message.Post<OnInteractiveObjectAction>(new OnInteractiveObjectAction(action, this));
             }
 
         }

@@ -9,8 +9,9 @@ namespace VELRALIX
 	{
 		public override IEnumerator ExecuteAction()
 		{
-			// Reloads first, because datalog is not serialized and may be null.
-			Find();
+			// Looked up again, because datalog is not serialized and may be null. The file is not
+			// parsed again, which would reset what every datalog holds, such as WasRead.
+			datalog = DataLogController.ii.GetDatalog(dataLogID);
 			DataLogController.ii.ReceiveDatalog(datalog);
 			// Turns off the collider, so a cube can be looted only once.
 			Disable();

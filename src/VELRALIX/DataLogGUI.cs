@@ -106,10 +106,10 @@ namespace VELRALIX
     /// <param name="e">The message that was received, containing the datalog</param>
     private void ShowDatalog(OnDatalogReceived e)
     {
-      // Fields are filled before Open runs its checks, so the canvas already holds the new text
-      // when it is enabled.
-      UpdateDatalog(e.Datalog);
+      // Fields are filled, and the datalog marked read, only when Open has opened the reader:
+      // it refuses while the phablet is open.
       Open(e.Datalog);
+      if (state != States.closed) UpdateDatalog(e.Datalog);
     }
 
     /// <summary>

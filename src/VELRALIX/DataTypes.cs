@@ -83,7 +83,7 @@ namespace VELRALIX
 			}
 			else
 			{
-				if (scriptText.Length > 0)
+				if (!string.IsNullOrEmpty(scriptText))
 				{
 					QuickScript c = new QuickScript
 					{
@@ -246,7 +246,7 @@ namespace VELRALIX
 			var parent = callerAction.gameObject;
 			// A new child object named after the caller is created on every run, so GetComponent
 			// below never finds a Dialogue and one is added. For other action names only this
-			// child is created.
+			// child is created. It is destroyed when the run ends.
 			GameObject dialogGo = new GameObject(parent.name + " Dialog");
 			dialogGo.transform.parent = parent.transform;
 
@@ -265,6 +265,7 @@ namespace VELRALIX
 					yield return CutsceneController.ii.StartCoroutine(dialog.IExecute());
 			}
 
+			UnityEngine.Object.Destroy(dialogGo);
 			isDone = true;
 			yield return new WaitForSeconds(0.001f);
 		}
@@ -416,14 +417,14 @@ namespace VELRALIX
 				actorBody.enabled = true;
 			}
 
-			// zoom multiplies the current scale rather than setting it. A scale of 1 with zoom 2
-			// becomes 2, and running again makes it 4. When zoom equals the current x scale,
-			// nothing changes.
+			// zoom sets the size of the scale, and the sign of x, which tells where the actor
+			// faces, is kept. A scale of 1 with zoom 2 becomes 2, and running again leaves it at 2.
 			if(zoom != originalZoom)
 			{
-				actor.gameObject.transform.localScale = actor.gameObject.transform.localScale*(zoom);
+				actor.gameObject.transform.localScale = actor.gameObject.transform.localScale*(zoom/Mathf.Abs(originalZoom));
 			}
 
+			isDone = true;
 			yield return new WaitForSeconds(0.01f);
 		}
 
@@ -469,6 +470,7 @@ namespace VELRALIX
 			// Clears the trigger afterwards so an unconsumed trigger does not fire a later
 			// transition.
 			animator.ResetTrigger(trigger);
+			isDone = true;
 		}
 	}
 
@@ -529,13 +531,14 @@ namespace VELRALIX
 					yield return CutsceneController.ii.StartCoroutine(r.IExecute());
 				}
 
-				// waitTime is counted down on the field itself. Each step of about 0.01 s shrinks
-				// the size by cinematicZoom / 100: a waitTime of 1 with a cinematicZoom of 0.5
-				// gives about 100 steps and 0.5 less in total.
-				while (waitTime > 0)
+				// waitTime is counted down on a copy, so the next run waits again. Each step of
+				// about 0.01 s shrinks the size by cinematicZoom / 100: a waitTime of 1 with a
+				// cinematicZoom of 0.5 gives about 100 steps and 0.5 less in total.
+				float wait = waitTime;
+				while (wait > 0)
 				{
 					c.orthographicSize = c.orthographicSize - cinematicZoom / 100;
-					waitTime = waitTime - 0.01f;
+					wait = wait - 0.01f;
 					yield return new WaitForSeconds(0.01f);
 				}
 			}
@@ -611,6 +614,7 @@ namespace VELRALIX
 				c.transform.position = baseObject.transform.position;
 			}
 
+			isDone = true;
 			yield return new WaitForSeconds(0.001f);
 		}
 	}
@@ -707,9 +711,8 @@ namespace VELRALIX
 
 		public override IEnumerator IExecute()
 		{
-			// The speed field itself is divided, so running the same instance again divides it
-			// again. With a speed of 50000, the timer gains about 1 per second.
-			speed = speed/50000;
+			// With a speed of 50000, the timer gains about 1 per second.
+			float step = speed/50000;
 			float timer = 0;
 			float _originalOrtoSize = Camera.main.orthographicSize;
 			float _osize = 0;
@@ -724,7 +727,7 @@ namespace VELRALIX
 				if(!CutsceneCamera.ii.ZOOMING_TO)
 					break;
 				
-				timer += Time.deltaTime*speed;
+				timer += Time.deltaTime*step;
 
 				Vector3 newPos = Vector2.Lerp(CutsceneCamera.ii.cam.transform.position, baseObject.transform.position, timer);
 				newPos.z = DefaultPosition.z;
@@ -813,12 +816,13 @@ namespace VELRALIX
 
 			Transform MainCamTransform = Camera.main.transform;
 
-			// With no from object, the move starts at the main camera's position; to has to be
-			// set.
-			if (from == null) From = MainCamTransform.position;
+			// With specifyCordinates, FromV2 and ToV2 are used. Else, with no from object, the move
+			// starts at the main camera's position; to has to be set.
+			if (specifyCordinates) From = FromV2;
+			else if (from == null) From = MainCamTransform.position;
 			else From = from.SweetSpot;
 
-			To = to.SweetSpot;
+			To = specifyCordinates ? ToV2 : to.SweetSpot;
 			Vector3 DefaultPosition = CutsceneCamera.ii.cam.transform.position;
 
 			Vector2 startPosition = Vector2.zero;
@@ -830,10 +834,10 @@ namespace VELRALIX
             float timer = 0;
 
 		    // The timer reaches 1 after about 1 / Speed seconds, so a Speed of 2 takes about half
-		    // a second.
+		    // a second. A Speed of 0 moves at once.
 		    while (timer <= 1)
 		    {
-		        timer += Time.deltaTime * Speed;
+		        timer += Speed > 0 ? Time.deltaTime * Speed : 1;
 
 		        Vector3 newPos = Vector2.Lerp(startPosition, finalPosition, timer);
 		        newPos.z = DefaultPosition.z;
@@ -851,7 +855,7 @@ namespace VELRALIX
 
 		        while (timer <= 1)
 		        {
-		            timer += Time.deltaTime*Speed;
+		            timer += Speed > 0 ? Time.deltaTime*Speed : 1;
 		            Vector3 newPos = Vector2.Lerp(finalPosition, startPosition, timer);
 		            newPos.z = DefaultPosition.z;
 		            CutsceneCamera.ii.gameObject.transform.position = newPos;

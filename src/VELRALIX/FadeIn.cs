@@ -23,6 +23,7 @@ namespace VELRALIX{
 		{
 			yield return CutsceneController.ii.StartCoroutine(CameraEffects.ii.IFadeIn(fadeTime));
 			Debug.Log("Fade Done");
+			isDone = true;
 			yield return new WaitForSeconds(0.01f);
 		}
 	}

@@ -22,6 +22,7 @@ namespace VELRALIX{
 		{
 			yield return CutsceneController.ii.StartCoroutine(CameraEffects.ii.IFadeOut(fadeTime));
 			Debug.Log("Fade Done");
+			isDone = true;
 			yield return new WaitForSeconds(0.01f);
 		}
 	}

@@ -63,7 +63,7 @@ namespace VELRALIX
             message = message.Trim();
 
             //Get the SPEECH ID
-            MatchCollection speechMatches = Regex.Matches(message, @"\[#(.*)\]");
+            MatchCollection speechMatches = Regex.Matches(message, @"\[#(.*?)\]");
             if (speechMatches.Count > 0)
             {
                 speechID = speechMatches[0].Groups[1].Value;
@@ -80,9 +80,10 @@ namespace VELRALIX
             MatchCollection varMatches = Regex.Matches(message, "%\\w+");
                 // Variables are expanded before any tag is parsed, so %name tokens may appear
                 // inside count, quest and command tags.
+                // Only whole tokens are replaced, so %a leaves %ab alone.
                 foreach (Match match in varMatches)
                 {
-                    message = message.Replace(match.Value, Utilities.ReplaceVariables(callerBaseObject, match.Value));
+                    message = Regex.Replace(message, Regex.Escape(match.Value) + @"(?!\w)", m => Utilities.ReplaceVariables(callerBaseObject, m.Value));
                 }
 
                 // Run-count tags are [n], [n+], [n-] and [n^], plus [==], [!=] and [else] in any
@@ -197,15 +198,13 @@ namespace VELRALIX
             MatchCollection QuestMatches = null;
 
 
-            if (repeatLastConditional)
+            // A repeat line before any line has stored a test reads its own tags, as any other line.
+            if (repeatLastConditional && lastConditionalMatches != null)
             {
-                if (lastConditionalMatches != null)
-                {
-                    // The stored matches are evaluated again against the current quest data, not
-                    // reused as a cached result. If the stored tag was an assignment such as += 1,
-                    // it is applied again on every [==] or [else] line.
-                    QuestMatches = lastConditionalMatches;
-                }
+                // The stored matches are evaluated again against the current quest data, not
+                // reused as a cached result. If the stored tag was an assignment such as += 1,
+                // it is applied again on every [==] or [else] line.
+                QuestMatches = lastConditionalMatches;
             }
             else
             {
@@ -234,6 +233,7 @@ namespace VELRALIX
             // assignments from earlier tags on the same line have already been applied by then.
             foreach (Match match in QuestMatches)
             {
+                executeQuestCondition = false;
                 string quest = match.Groups[1].Value;
                 string property = match.Groups[2].Value;
                 string var = match.Groups[3].Value;
@@ -449,12 +449,15 @@ namespace VELRALIX
 
                 #endregion
 
-                // Invert logic of conditionals
+                // Invert logic of conditionals: an inverted line runs once one tag fails, and is
+                // skipped only when every tag passes.
                 if (invertLastConditional)
                 {
                     executeQuestCondition = !executeQuestCondition;
                     Debug.Log("executeQuestCondition = " + executeQuestCondition);
                     Debug.Log("invertLastConditional = " + invertLastConditional);
+                    if (executeQuestCondition) break;
+                    if (match != QuestMatches[QuestMatches.Count - 1]) continue;
                 }
 
 
@@ -786,8 +789,6 @@ namespace VELRALIX
                     else
                     if (Method.ToUpper() == "PLACE")
                     {
-                        // Both objects are read with the indexer rather than TryGetValue, so no
-                        // "not found" warning is logged for a bad key.
                         if (splittedParameters.Length != 2)
                         {
                             Debug.LogError("Incorrect Number of parameters for" + Method + " : Expecting 2, BUT it has " +
@@ -795,8 +796,13 @@ namespace VELRALIX
                             yield break;
                         }
 
-                        BaseObject source = Defaults.ii.interactiveObjects[splittedParameters[0]];
-                        BaseObject destination = Defaults.ii.interactiveObjects[splittedParameters[1]];
+                        BaseObject source;
+                        BaseObject destination;
+                        if (!Defaults.ii.interactiveObjects.TryGetValue(splittedParameters[0], out source) || !Defaults.ii.interactiveObjects.TryGetValue(splittedParameters[1], out destination))
+                        {
+                            Debug.LogWarning("Place: No Object " + splittedParameters[0] + " or " + splittedParameters[1] + " found. Aborting");
+                            yield break;
+                        }
 
                         // Aligns the two sweet spots. With the destination at (10,2) and sweet
                         // spot (0,1), and the source sweet spot at (0,0.5), the source lands at

@@ -22,6 +22,7 @@ namespace VELRALIX{
 			
 			// Activates or deactivates the whole GameObject, not just a renderer.
 			gameObject.SetActive(enable);
+			isDone = true;
 	
 			yield return new WaitForSeconds(0.01f);
 		}

@@ -200,7 +200,7 @@ namespace VELRALIX
 		
 		Inventory.ii.popoverCanvas.enabled=false;
 		
-		if(!ii.EXAMINE_ZOOM && !ii.CUTSCENE  && !ii.EXAMINE_ZOOM)
+		if(!ii.EXAMINE_ZOOM && !ii.CUTSCENE  && !ii.CLOSE_UP)
 		{
 			CutsceneCamera.ii.Enable(this);
 		}

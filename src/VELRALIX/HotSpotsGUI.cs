@@ -56,7 +56,7 @@ namespace VELRALIX
         public void UpdateText(InteractiveObject obj)
         {
             //Check if we have an inventory item selected
-            if (Player.ii.SelectedInventoryObject)
+            if (Player.ii.SelectedInventoryObject && obj != null)
             {
                 hotspotTextBackground.enabled=true;
           

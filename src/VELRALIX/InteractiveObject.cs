@@ -320,27 +320,27 @@ namespace VELRALIX
                         allowedActions.Remove(ActorActions.Combine);
                     }
                 }
+            }
 
-                else
+            else
+            {
+                if (takeable)
                 {
-                    if (takeable)
+                    if (allowedActions.Contains(ActorActions.Take))
                     {
-                        if (allowedActions.Contains(ActorActions.Take))
-                        {
-                            allowedActions.Remove(ActorActions.Take);
-                        }
+                        allowedActions.Remove(ActorActions.Take);
                     }
-
-                    if (combinable)
-                    {
-                        if (allowedActions.Contains(ActorActions.Combine))
-                        {
-                            allowedActions.Remove(ActorActions.Combine);
-                        }
-                    }
-                    combinable = false;
-                    takeable = false;
                 }
+
+                if (combinable)
+                {
+                    if (allowedActions.Contains(ActorActions.Combine))
+                    {
+                        allowedActions.Remove(ActorActions.Combine);
+                    }
+                }
+                combinable = false;
+                takeable = false;
             }
         }
 
@@ -460,11 +460,12 @@ namespace VELRALIX
     public struct OnInteractiveObjectAction
     {
         public ActorActions Action;
+        public BaseObject Object;
 
-        public OnInteractiveObjectAction(ActorActions _action)
+        public OnInteractiveObjectAction(ActorActions _action, BaseObject _object)
         {
             Action = _action;
-            
+            Object = _object;
         }
     }
 

@@ -20,6 +20,7 @@ namespace VELRALIX{
 		public override IEnumerator IExecute()
 		{
 			Vector2 startPosition = gameObject.transform.position;
+			timer = 0;
 			// Moves from the start position to endPosition in about 1/movementSpeed seconds, so a
 			// speed of 2 takes half a second.
 			while (timer <= 1)

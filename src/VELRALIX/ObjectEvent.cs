@@ -19,7 +19,12 @@ namespace VELRALIX
         /// <param name="e"></param>
         void ExecuteEvent(OnInteractiveObjectAction e)
         {
-            // Runs every non-null event whose trigger matches the action, in list order.
+            // Runs every non-null event whose trigger matches the action, in list order. Actions
+            // performed on other objects are ignored.
+            if (e.Object != interactiveObject)
+            {
+                return;
+            }
             foreach (GameEvent _event in gameEvents)
             {
                 if(_event == null)

@@ -110,8 +110,9 @@ namespace VELRALIX
       gl.transform.Find("Panel/Portrait").GetComponent<Image>().sprite = Utilities.GetUserPortrait(e.Username);
 
       rightPanelDict[e.Username].Add(gl);
-      // New entries start hidden; they are shown only when OnUserButtonActive selects their user.
-      gl.SetActive(false);
+      // New entries start hidden unless their user's messages are shown; the others are shown
+      // when OnUserButtonActive selects their user.
+      gl.SetActive(e.Username == CurrentUsername);
 
       GameOptions.ii.UpdateFonts();
     }

@@ -86,7 +86,9 @@ namespace VELRALIX{
 		
 		public override void Execute()
 		{
-			QuestManager.ii.GetQuest(quest).End();
+			// Unknown quest names are skipped without a message.
+			if(QuestManager.ii.GetQuest(quest) != null)
+				QuestManager.ii.GetQuest(quest).End();
 			isDone = true;
 		}
 

@@ -3,6 +3,7 @@ using Vexe.Runtime.Types;
 using System.Collections.Generic;
 using Boomlagoon.JSON;
 using System.Collections;
+using System.Linq;
 
 namespace VELRALIX
 {
@@ -69,7 +70,7 @@ namespace VELRALIX
         {
             if (Defaults.ii.Rooms.ContainsValue(this))
             {
-                foreach (string key in Defaults.ii.Rooms.Keys)
+                foreach (string key in Defaults.ii.Rooms.Keys.ToList())
                 {
                     if (Defaults.ii.Rooms[key] == this)
                     {

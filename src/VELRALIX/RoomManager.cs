@@ -186,10 +186,9 @@ namespace VELRALIX
                     StartCoroutine(Inventory.ii.IShow());
                 }
             }
-            // This overload runs the repeating load events before the once-only ones and never
-            // calls room.IExecute.
-            yield return StartCoroutine(room.IExecuteOnLoadEvents());
             yield return StartCoroutine(room.IExecuteOnLoadEventsOnce());
+            yield return StartCoroutine(room.IExecute());
+            yield return StartCoroutine(room.IExecuteOnLoadEvents());
 
 
 

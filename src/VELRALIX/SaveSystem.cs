@@ -33,11 +33,11 @@ public class SaveSystem : MonoBehaviour
 	/// Saves the Game State only.
 	/// </summary>
     public void SaveState(string filename) {
-        // Saves only the State of the Interactive Objects. If a saved file already exists, it will be overwritten
-		StreamWriter file = File.CreateText(Application.persistentDataPath + "/" + filename + ".dat");
-
         // Get every and all Objects that have an interactive scene
         SaveGameData();
+
+        // Saves only the State of the Interactive Objects. If a saved file already exists, it will be overwritten
+		StreamWriter file = File.CreateText(Application.persistentDataPath + "/" + filename + ".dat");
 
 		// JsonUtility writes only public or serializable fields of [Serializable] types.
 		file.Write(JsonUtility.ToJson(saveGameData));

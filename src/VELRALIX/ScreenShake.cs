@@ -42,9 +42,10 @@ namespace VELRALIX{
 			}
 
 			// The slider value is divided by ten, so 30 becomes 3. Each 0.1 s step then subtracts
-			// only one frame's deltaTime times decreaseFactor.
-			shakeTime = shakeTime/10;
+			// only one frame's deltaTime times decreaseFactor. The slider value is kept and put
+			// back when the shake ends, so the event can run again.
 			defaultShakeTime = shakeTime;
+			shakeTime = shakeTime/10;
 			// Captured before shaking, and the camera is put back here when the shake ends.
 			originalPosition = CameraToShake.transform.position;
 			if(waitEnd)
@@ -53,11 +54,12 @@ namespace VELRALIX{
 				{
 					// Offsets are at most shakeAmount in x and y.
 					Vector2 rndPos = UnityEngine.Random.insideUnitSphere * shakeAmount;
-					CameraToShake.transform.position = (Vector2)originalPosition + rndPos;
+					CameraToShake.transform.position = originalPosition + (Vector3)rndPos;
 					shakeTime -= Time.deltaTime * decreaseFactor;
 					yield return new WaitForSeconds(0.1f);
 				}
-				CameraToShake.transform.localPosition = originalPosition;
+				CameraToShake.transform.position = originalPosition;
+				shakeTime = defaultShakeTime;
 				isDone = true;
 			}else{
 				// Without waitEnd the shake runs in parallel and this step returns at once. isDone
@@ -73,11 +75,12 @@ namespace VELRALIX{
 			while (shakeTime > 0)
 			{
 				Vector2 rndPos = UnityEngine.Random.insideUnitSphere * shakeAmount;
-				CameraToShake.transform.position = (Vector2)originalPosition + rndPos;
+				CameraToShake.transform.position = originalPosition + (Vector3)rndPos;
 				shakeTime -= Time.deltaTime * decreaseFactor;
 				yield return new WaitForSeconds(0.1f);
 			}
-			CameraToShake.transform.localPosition = originalPosition;
+			CameraToShake.transform.position = originalPosition;
+			shakeTime = defaultShakeTime;
 			isDone = true;
 		}
 	}

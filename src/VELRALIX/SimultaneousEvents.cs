@@ -36,6 +36,7 @@ namespace VELRALIX{
 				}
 				yield return new WaitForSeconds(0.1f);
 			}
+			isDone = true;
 
 			
 		}

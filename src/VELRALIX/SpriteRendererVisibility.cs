@@ -26,6 +26,7 @@ namespace VELRALIX{
 		{
 
 			baseObject.SetSpriteVisibility(enabled);
+			isDone = true;
 	
 			yield return new WaitForSeconds(0.01f);
 		}

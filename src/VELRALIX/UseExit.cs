@@ -37,6 +37,7 @@ namespace VELRALIX{
 			{
 				Debug.LogWarning("[MoveToRoom] Event error, make sure you specified a target exit");
 			}
+			isDone = true;
 
 			yield return new WaitForSeconds(0.01f);
 		}

@@ -6,6 +6,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static int Abs(int value) { return Math.Abs(value); }
+		public static float Abs(float value) { return Math.Abs(value); }
 
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
