@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using VELRALIX;
@@ -51,18 +52,39 @@ public class ScriptTests
 		Assert.True(q.FullfilledConditions["Seen"] == 3);
 		Assert.False(q.Properties.ContainsKey("Seen"));
 		Assert.Equal(ObjectStates.Hidden, State("Radio"));
+
+		// Issue 18.5, 16: an [else] with no test before it runs; a line runs only when every tag
+		// passes, and its [else] when one fails.
+		Program.RunScript("[else] <SetState(Lamp, Hidden)>\n[FindKey.F.Seen == 3] [FindKey.F.Seen == 4] <SetState(Globe, Hidden)>\n[else] <SetState(Desk, Hidden)>");
+		Program.Wait(1);
+		Assert.Equal(ObjectStates.Hidden, State("Lamp"));
+		Assert.Equal(ObjectStates.Interactive, State("Globe"));
+		Assert.Equal(ObjectStates.Hidden, State("Desk"));
 	}
 
 	[Fact]
 	public void ExaminingAnObjectRunsItsObjectEventCutscene()
 	{
 		Harness.Start();
+		// Issue 18.8: another object's events don't run the window's.
+		Scene.Get<InteractiveObject>("Desk").GenerateEvents = true;
+		ActionTestsHelp.Do("Desk", "Examine");
+		ActionTestsHelp.Skip();
+		Assert.NotEqual("Window", Scene.Get<Text>("MessageTitle").text);
 		Harness.Click("Window");
 		Program.Button("Examine");
 		Program.Wait(0.1f);
 		Assert.NotEqual("Window", Scene.Get<Text>("MessageTitle").text);
 		Program.Wait(0.4f);
 		Assert.Equal("Window", Scene.Get<Text>("MessageTitle").text);
+
+		// Issue 18.12, 23: events run together, one group inside another, end with their last event.
+		var inner = new SimultaneousEvents { simultaneousEvents = new List<GameEvent> { new UseExit { targetExit = Scene.Get<Exit>("Door") } } };
+		var outer = new SimultaneousEvents { simultaneousEvents = new List<GameEvent> { inner } };
+		CutsceneController.ii.StartCoroutine(outer.IExecute());
+		Program.Wait(10);
+		Assert.Same(Scene.Get<Room>("FinalRoom"), RoomManager.ii.ActiveRoom);
+		Assert.True(outer.isDone);
 	}
 
 	[Fact]
