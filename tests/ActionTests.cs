@@ -365,6 +365,10 @@ public class ActionTests
 			Assert.True(QuestManager.ii.GetQuest("FindKey").Properties["Voiced"] == 1);
 			Program.Wait(1.3f);
 			Assert.Equal("REST", mouth.currentState);
+			// A script's numbers are read the same way.
+			Program.RunScript("<Wait(0.5)>\n[FindKey.P.Waited = 1]");
+			Program.Wait(1);
+			Assert.True(QuestManager.ii.GetQuest("FindKey").Properties.ContainsKey("Waited"));
 		}
 		finally
 		{

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Linq;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using System.Xml.Serialization;
@@ -213,8 +214,8 @@ namespace VELRALIX
                 // is listed before "=" so equality is not read as an assignment. The value stops
                 // at the first ']' and loses trailing spaces.
                 string questRegex = @"\[(\w+)(?=\.)\.((?<=\.)\w+)\.((?<=\.)\w+)(?:\s*)(==|!=|>|<|=|\+=|-=|.=)(?:\s*)(.+?)(?:\s*)\]";
-                // Every line that is not a repeat and gets this far overwrites the stored matches,
-                // even if it has no quest tag. An [else] line after such a line then has an empty
+                // Every line that gets this far and repeats no stored test overwrites the stored
+                // matches, even if it has no quest tag. An [else] line after such a line then has an empty
                 // collection to test and always runs. A line skipped by a run-count tag returns
                 // earlier and leaves the stored matches unchanged.
                 lastConditionalRegex = questRegex;
@@ -301,7 +302,7 @@ namespace VELRALIX
                             {
                                 if (_quest.GetDataContainer(property)[var].Type == DATA_TYPE.FLOAT)
                                 {
-                                    _quest.GetDataContainer(property)[var] = float.Parse(result);
+                                    _quest.GetDataContainer(property)[var] = float.Parse(result, CultureInfo.InvariantCulture);
                                 }
                                 else
                                 {
@@ -578,7 +579,7 @@ namespace VELRALIX
                             yield break;
                         }
                         float fadeSpeed;
-                        bool hasSpeed = float.TryParse(splittedParameters[0], out fadeSpeed);
+                        bool hasSpeed = float.TryParse(splittedParameters[0], NumberStyles.Float, CultureInfo.InvariantCulture, out fadeSpeed);
                         if (!hasSpeed)
                         {
                             fadeSpeed = 5f;
@@ -604,7 +605,7 @@ namespace VELRALIX
                             yield break;
                         }
                         float fadeSpeed;
-                        bool hasSpeed = float.TryParse(splittedParameters[0], out fadeSpeed);
+                        bool hasSpeed = float.TryParse(splittedParameters[0], NumberStyles.Float, CultureInfo.InvariantCulture, out fadeSpeed);
                         if (!hasSpeed)
                         {
                             fadeSpeed = 5f;
@@ -1322,7 +1323,7 @@ namespace VELRALIX
             bool hasMargin = false;
             if (splittedParameters.Length == 2)
             {
-                hasMargin = float.TryParse(splittedParameters[1], out margin); // [CloseOn(BaseobjecttKey, Distance)]
+                hasMargin = float.TryParse(splittedParameters[1], NumberStyles.Float, CultureInfo.InvariantCulture, out margin); // [CloseOn(BaseobjecttKey, Distance)]
             }
 
             
@@ -1394,7 +1395,7 @@ namespace VELRALIX
             {
                 hasInventory = bool.TryParse(splittedParameters[1], out showInventory);
                 hasAnimate = bool.TryParse(splittedParameters[2], out animate);
-                hasMargin = float.TryParse(splittedParameters[3], out margin);
+                hasMargin = float.TryParse(splittedParameters[3], NumberStyles.Float, CultureInfo.InvariantCulture, out margin);
                 if (hasMargin)
                 {
                     // One margin value is used for both x and y.
@@ -1452,7 +1453,7 @@ namespace VELRALIX
             {
                 // A speed that is given but unparseable becomes 0, because TryParse writes 0 on
                 // failure. It does not fall back to 1.
-                bool hasSpeed = float.TryParse(splittedParameters[1], out speed);
+                bool hasSpeed = float.TryParse(splittedParameters[1], NumberStyles.Float, CultureInfo.InvariantCulture, out speed);
             }
             else
             {
@@ -1462,7 +1463,7 @@ namespace VELRALIX
             if (splittedParameters.Length == 3) 
             {
                 // A third parameter that is given but unparseable makes the margin 0, not 0.75.
-                bool hasSpeed = float.TryParse(splittedParameters[2], out margin);
+                bool hasSpeed = float.TryParse(splittedParameters[2], NumberStyles.Float, CultureInfo.InvariantCulture, out margin);
             }
             else
             {
@@ -1512,7 +1513,7 @@ namespace VELRALIX
             float speed;
             if (splittedParameters.Length == 2)
             {
-                bool hasSpeed = float.TryParse(splittedParameters[1], out speed);
+                bool hasSpeed = float.TryParse(splittedParameters[1], NumberStyles.Float, CultureInfo.InvariantCulture, out speed);
             }
             else
             {
@@ -1558,7 +1559,7 @@ namespace VELRALIX
             float speed;
             if (splittedParameters.Length == 2)
             {
-                bool hasSpeed = float.TryParse(splittedParameters[1], out speed);
+                bool hasSpeed = float.TryParse(splittedParameters[1], NumberStyles.Float, CultureInfo.InvariantCulture, out speed);
             }
             else
             {
@@ -1636,7 +1637,7 @@ namespace VELRALIX
             bool hasSpeed = false;
             if (splittedParameters.Length == 2)
             {
-                hasSpeed = float.TryParse(splittedParameters[1], out fadeSpeed);
+                hasSpeed = float.TryParse(splittedParameters[1], NumberStyles.Float, CultureInfo.InvariantCulture, out fadeSpeed);
             }
 
             if (!hasSpeed)
@@ -1807,7 +1808,7 @@ namespace VELRALIX
             float time;
             if (splittedParameters.Length == 3) // Time set
             {
-                hasTime = float.TryParse(splittedParameters[2], out time); // no time/failed then it will just fade in and out no matter what
+                hasTime = float.TryParse(splittedParameters[2], NumberStyles.Float, CultureInfo.InvariantCulture, out time); // no time/failed then it will just fade in and out no matter what
             }
             else
             {
@@ -1844,13 +1845,13 @@ namespace VELRALIX
             }
 
             float shakeTime;
-            bool hasShakeTime = float.TryParse(splittedParameters[0],out shakeTime);
+            bool hasShakeTime = float.TryParse(splittedParameters[0], NumberStyles.Float, CultureInfo.InvariantCulture, out shakeTime);
 
             float shakeAmount;
-            bool hasShakeAmount = float.TryParse(splittedParameters[1],out shakeAmount);
+            bool hasShakeAmount = float.TryParse(splittedParameters[1], NumberStyles.Float, CultureInfo.InvariantCulture, out shakeAmount);
 
             float decreaseFactor;
-            bool hasDecreaseFactor = float.TryParse(splittedParameters[2],out decreaseFactor);
+            bool hasDecreaseFactor = float.TryParse(splittedParameters[2], NumberStyles.Float, CultureInfo.InvariantCulture, out decreaseFactor);
 
             if(!hasShakeTime)
             {
@@ -1895,7 +1896,7 @@ namespace VELRALIX
             Wait waitEvent = new Wait();
             float time = 0.0f;
 
-            bool parsed = float.TryParse(splittedParameters[0], out time); // get the time
+            bool parsed = float.TryParse(splittedParameters[0], NumberStyles.Float, CultureInfo.InvariantCulture, out time); // get the time
 
             if (parsed)
             {
@@ -2043,10 +2044,10 @@ namespace VELRALIX
             bool hasTime = false;
 
 
-            hasSpeed = float.TryParse(splittedParameters[0], out speed);
+            hasSpeed = float.TryParse(splittedParameters[0], NumberStyles.Float, CultureInfo.InvariantCulture, out speed);
             if (splittedParameters.Length == 2)
             {
-                hasTime = float.TryParse(splittedParameters[1], out time);
+                hasTime = float.TryParse(splittedParameters[1], NumberStyles.Float, CultureInfo.InvariantCulture, out time);
             }
 
 
@@ -2121,8 +2122,8 @@ namespace VELRALIX
             float speed = 0.0f;
             float time = 0.0f;
 
-            bool hasSpeed = float.TryParse(splittedParameters[0], out speed);
-            bool hasTime = float.TryParse(splittedParameters[1], out time);
+            bool hasSpeed = float.TryParse(splittedParameters[0], NumberStyles.Float, CultureInfo.InvariantCulture, out speed);
+            bool hasTime = float.TryParse(splittedParameters[1], NumberStyles.Float, CultureInfo.InvariantCulture, out time);
 
 
 
@@ -2271,9 +2272,9 @@ namespace VELRALIX
             if (splittedParameters.Length == 4)
             {
 
-                hasSpeed = float.TryParse(splittedParameters[1], out speed);
-                hasToX = float.TryParse(splittedParameters[2], out to_X);
-                hasToY = float.TryParse(splittedParameters[3], out to_Y);
+                hasSpeed = float.TryParse(splittedParameters[1], NumberStyles.Float, CultureInfo.InvariantCulture, out speed);
+                hasToX = float.TryParse(splittedParameters[2], NumberStyles.Float, CultureInfo.InvariantCulture, out to_X);
+                hasToY = float.TryParse(splittedParameters[3], NumberStyles.Float, CultureInfo.InvariantCulture, out to_Y);
          
                 // Get the current position
                 if (hasObject)
@@ -2289,11 +2290,11 @@ namespace VELRALIX
                 // Move from pos to pos
                 if (splittedParameters.Length == 6)
                 {
-                    hasSpeed = float.TryParse(splittedParameters[1], out speed);
-                    hasFromX = float.TryParse(splittedParameters[2], out from_X);
-                    hasFromY = float.TryParse(splittedParameters[3], out from_Y);
-                    hasToX = float.TryParse(splittedParameters[4], out to_X);
-                    hasToY = float.TryParse(splittedParameters[5], out to_Y);
+                    hasSpeed = float.TryParse(splittedParameters[1], NumberStyles.Float, CultureInfo.InvariantCulture, out speed);
+                    hasFromX = float.TryParse(splittedParameters[2], NumberStyles.Float, CultureInfo.InvariantCulture, out from_X);
+                    hasFromY = float.TryParse(splittedParameters[3], NumberStyles.Float, CultureInfo.InvariantCulture, out from_Y);
+                    hasToX = float.TryParse(splittedParameters[4], NumberStyles.Float, CultureInfo.InvariantCulture, out to_X);
+                    hasToY = float.TryParse(splittedParameters[5], NumberStyles.Float, CultureInfo.InvariantCulture, out to_Y);
                 }
 
             }
@@ -2396,7 +2397,7 @@ namespace VELRALIX
 
             if (splittedParameters.Length > 2)
             {
-                bool hasxoffset = float.TryParse(splittedParameters[2], out xoffset);
+                bool hasxoffset = float.TryParse(splittedParameters[2], NumberStyles.Float, CultureInfo.InvariantCulture, out xoffset);
             }
 
 
