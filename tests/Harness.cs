@@ -1,4 +1,5 @@
 using System.IO;
+using VELRALIX;
 using Xunit;
 
 // The engine stand-in is one static scene: tests run one at a time.
@@ -28,6 +29,13 @@ static class Harness
 	{
 		Build();
 		Program.Wait(9);
+	}
+
+	/// <summary>Runs an event as a cutscene runs it, for the given seconds of game time.</summary>
+	public static void Run(GameEvent e, float seconds)
+	{
+		CutsceneController.ii.StartCoroutine(e.IExecute());
+		Program.Wait(seconds);
 	}
 
 	/// <summary>Clicks the scene object: the mouse over it, button 0 down and up.</summary>

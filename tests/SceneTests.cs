@@ -18,12 +18,6 @@ public class SceneTests
 		Program.Wait(seconds);
 	}
 
-	static void Run(GameEvent e, float seconds)
-	{
-		CutsceneController.ii.StartCoroutine(e.IExecute());
-		Program.Wait(seconds);
-	}
-
 	static float Alpha(string name)
 	{
 		return Scene.Get<CanvasGroup>(name).alpha;
@@ -152,14 +146,14 @@ public class SceneTests
 
 		// Issue 19.3, 30: a move between coordinates, with Speed left at 0, goes there at once.
 		var move = new CameraMove { specifyCordinates = true, FromV2 = new Vector2(0, 0), ToV2 = new Vector2(1, 0) };
-		Run(move, 0.5f);
+		Harness.Run(move, 0.5f);
 		Assert.True(move.isDone);
 		Assert.Equal(new Vector3(1, 0, 0), cam.transform.position);
 		// Issue 19.29: the same zoom runs again at its speed.
 		var zoom = new ZoomTo(Scene.Get<BaseObject>("Globe"), 50000);
-		Run(zoom, 1.5f);
+		Harness.Run(zoom, 1.5f);
 		Script("<Default()>", 0.5f);
-		Run(zoom, 1.5f);
+		Harness.Run(zoom, 1.5f);
 		Assert.InRange(Vector2.Distance(cam.transform.position, new Vector2(4, -1.5f)), 0f, 0.01f);
 
 		// Issue 18.10: a close-on in another room enters it as an exit does: its once-only events,
@@ -205,14 +199,14 @@ public class SceneTests
 		// Issue 18.18, 19.28: the same move runs a second time; a zoom sets the actor's scale.
 		Transform radio = Scene.Find("Radio").transform;
 		var slide = new MoveGameObjectTo { gameObject = radio.gameObject, movementSpeed = 2, endPosition = Scene.Find("Lamp").transform };
-		Run(slide, 1);
+		Harness.Run(slide, 1);
 		radio.position = Vector3.zero;
-		Run(slide, 1);
+		Harness.Run(slide, 1);
 		Assert.InRange(Vector2.Distance(radio.position, Scene.Find("Lamp").transform.position), 0f, 0.01f);
 		var grow = new ActorVisibility { actor = Scene.Get<Actor>("Editor"), zoom = 2 };
-		Run(grow, 0.1f);
+		Harness.Run(grow, 0.1f);
 		grow.zoom = 3;
-		Run(grow, 0.1f);
+		Harness.Run(grow, 0.1f);
 		Assert.Equal(3, Scene.Find("Editor").transform.localScale.x);
 	}
 

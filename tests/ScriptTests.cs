@@ -81,8 +81,7 @@ public class ScriptTests
 		// Issue 18.12, 23: events run together, one group inside another, end with their last event.
 		var inner = new SimultaneousEvents { simultaneousEvents = new List<GameEvent> { new UseExit { targetExit = Scene.Get<Exit>("Door") } } };
 		var outer = new SimultaneousEvents { simultaneousEvents = new List<GameEvent> { inner } };
-		CutsceneController.ii.StartCoroutine(outer.IExecute());
-		Program.Wait(10);
+		Harness.Run(outer, 10);
 		Assert.Same(Scene.Get<Room>("FinalRoom"), RoomManager.ii.ActiveRoom);
 		Assert.True(outer.isDone);
 	}
