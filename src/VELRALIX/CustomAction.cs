@@ -22,7 +22,7 @@ namespace VELRALIX
 				yield return StartCoroutine(e.IExecute());
 				yield break;
 			}
-			if(ld37.ii.SelectedObjects.Contains((BaseObject)interactiveObject))
+			if(ld37.ii.SelectedObjects.Contains(interactiveObject))
 			{
 				ActorSay e = new ActorSay();
 				e.actor = Defaults.ii.DialoggerActors["Narrator"];
@@ -71,7 +71,7 @@ namespace VELRALIX
 
 			ld37Inventory.ii.itemsText[objIndex].text = interactiveObject.name;
 			// Added last, so the duplicate check above sees only completed picks.
-			ld37.ii.SelectedObjects.Add((BaseObject)interactiveObject);
+			ld37.ii.SelectedObjects.Add(interactiveObject);
 			yield return new WaitForSeconds(0.001f);
 		}
 	}

@@ -858,7 +858,7 @@ namespace VELRALIX
                         // check if we have a custom speech text color
                         if (splittedParameters.Length > 2 && Defaults.ii.Colors.ContainsKey(splittedParameters[2]))
                         {
-                            Color newColor = (Color)Defaults.ii.Colors[splittedParameters[2]];
+                            Color newColor = Defaults.ii.Colors[splittedParameters[2]];
                             actor.SetSpeechColor(newColor);
                         }
                         else
@@ -1123,7 +1123,7 @@ namespace VELRALIX
                 // check if we have a custom speech text color
                 if (Defaults.ii.Colors.ContainsKey(SpeechColor))
                 {
-                    newColor = (Color)Defaults.ii.Colors[SpeechColor];
+                    newColor = Defaults.ii.Colors[SpeechColor];
                     // The color set here stays on the actor after this line.
                     actor.SetSpeechColor(newColor);
                     Debug.Log("Setting actor Color: " + actor.name + " -> " + SpeechColor);

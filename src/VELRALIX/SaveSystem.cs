@@ -63,7 +63,7 @@ public class SaveSystem : MonoBehaviour
     public IEnumerator ILoadGameData (SavedGameData data) {
 
         // The key is the room name stored from ActiveRoom.roomName when saving.
-        Room loadedRoom = Defaults.ii.Rooms[data.ActiveRoom.uniqueName] as Room;
+        Room loadedRoom = Defaults.ii.Rooms[data.ActiveRoom.uniqueName];
         // StartCoroutine runs the room switch only up to its first yield. Objects are restored
         // right after, without waiting for it to finish.
         StartCoroutine(RoomManager.ii.ISetActiveRoom(loadedRoom, true));
