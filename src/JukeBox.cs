@@ -89,8 +89,7 @@ public class JukeBox : BaseBehaviour
 
     public IEnumerator IFadeOut()
     {
-        IEnumerator fadeSound1 = AudioFadeOut.FadeOut(audioSource, .5f);
-        yield return StartCoroutine(fadeSound1);
+        yield return StartCoroutine(AudioFadeOut.FadeOut(audioSource, .5f));
         State = "Stopped";
         yield return new WaitForSeconds(0.1f);
     }

@@ -84,7 +84,6 @@ namespace VELRALIX
             {
                 BoxCollider2D col = GetComponent<BoxCollider2D>();
                 float x = col.size.x;
-                float y = col.size.y;
                 // Keeps the width and derives the height from the 16:9 ratio. A width of 3.2 gives
                 // a height of 1.8.
                 float ratio = 1.7777778f;

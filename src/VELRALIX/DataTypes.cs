@@ -572,7 +572,6 @@ namespace VELRALIX
 			CutsceneCamera.ii.ZOOMING_TO = false;
 			c = CutsceneCamera.ii.cam;
 
-			float _originalOrtoSize = Camera.main.orthographicSize;
 			float _osize = 1f;
 			if (baseObject.gameObject.GetComponent<SpriteRenderer>() != null)
 			{
@@ -641,7 +640,6 @@ namespace VELRALIX
 		{
 			CutsceneCamera.ii.ZOOMING_TO = false;
 			float timer = 0;
-			float _originalOrtoSize = Camera.main.orthographicSize;
 
 			float _osize = 0;
 
@@ -714,7 +712,6 @@ namespace VELRALIX
 			// With a speed of 50000, the timer gains about 1 per second.
 			float step = speed/50000;
 			float timer = 0;
-			float _originalOrtoSize = Camera.main.orthographicSize;
 			float _osize = 0;
 			Vector3 DefaultPosition = CutsceneCamera.ii.cam.transform.position;
 

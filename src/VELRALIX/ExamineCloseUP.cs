@@ -62,7 +62,6 @@ namespace VELRALIX
 				obj.transform.position = centerPos;
 			}
 			GameState.ii.CLOSE_UP = true;
-			bool oldInventoryStatus = Inventory.ii.isVisible;
 			// The inventory matches showInventory while open. On exit it is always hidden,
 			// whatever it was before.
 			if(showInventory && !Inventory.ii.isVisible)

@@ -44,7 +44,6 @@ namespace VELRALIX
 
 
 			
-			bool oldInventoryStatus = Inventory.ii.isVisible;
 			if(showInventory && !Inventory.ii.isVisible)
 				yield return StartCoroutine(Inventory.ii.IShow());
 			if(!showInventory && Inventory.ii.isVisible)

@@ -835,7 +835,7 @@ namespace VELRALIX
                         }
 
                         Actor actor;
-                        var hasActor = Defaults.ii.DialoggerActors.TryGetValue(splittedParameters[0], out actor);
+                        Defaults.ii.DialoggerActors.TryGetValue(splittedParameters[0], out actor);
 
                         if (actor == null)
                         {
@@ -1191,7 +1191,7 @@ namespace VELRALIX
             Animate evt = new Animate();
 
             Actor actor;
-            var hasActor = Defaults.ii.DialoggerActors.TryGetValue(splittedParameters[0], out actor);
+            Defaults.ii.DialoggerActors.TryGetValue(splittedParameters[0], out actor);
             evt.animator = actor.bodyAnimator;
             evt.waitEnd = false;
 
@@ -1243,7 +1243,6 @@ namespace VELRALIX
             // Remove any whitespace
             splittedParameters[1] = Regex.Replace(splittedParameters[1], @"\s+", "");
 
-            bool hasAnimator = false;
             // Get the Scene gameObject and its animator
             BaseObject baseObject;
             var hasObject = Defaults.ii.interactiveObjects.TryGetValue(splittedParameters[0], out baseObject);
@@ -1252,7 +1251,6 @@ namespace VELRALIX
             if (hasObject && baseObject.gameObject.GetComponent<Animator>() != null)
             {
                 animator = baseObject.gameObject.GetComponent<Animator>();
-                hasAnimator = true;
             }
             else
             {
@@ -1370,8 +1368,6 @@ namespace VELRALIX
             float margin = 0f;
             bool hasMargin = false;
 
-            bool hasAnimate = false;
-            bool hasInventory = false;
             bool animate = true;
             bool showInventory = false;
 
@@ -1379,22 +1375,22 @@ namespace VELRALIX
 
             if (splittedParameters.Length == 2)
             {
-                hasInventory = bool.TryParse(splittedParameters[1], out showInventory);
+                bool.TryParse(splittedParameters[1], out showInventory);
             }
 
             if (splittedParameters.Length == 3)
             {
-                hasInventory = bool.TryParse(splittedParameters[1], out showInventory);
+                bool.TryParse(splittedParameters[1], out showInventory);
                 // bool.TryParse sets animate to false when the text is not "true" or "false" in
                 // any case. So an unreadable third parameter turns animation off, even though the
                 // default is on.
-                hasAnimate = bool.TryParse(splittedParameters[2], out animate);
+                bool.TryParse(splittedParameters[2], out animate);
             }
 
             if (splittedParameters.Length == 4)
             {
-                hasInventory = bool.TryParse(splittedParameters[1], out showInventory);
-                hasAnimate = bool.TryParse(splittedParameters[2], out animate);
+                bool.TryParse(splittedParameters[1], out showInventory);
+                bool.TryParse(splittedParameters[2], out animate);
                 hasMargin = float.TryParse(splittedParameters[3], NumberStyles.Float, CultureInfo.InvariantCulture, out margin);
                 if (hasMargin)
                 {
@@ -1453,7 +1449,7 @@ namespace VELRALIX
             {
                 // A speed that is given but unparseable becomes 0, because TryParse writes 0 on
                 // failure. It does not fall back to 1.
-                bool hasSpeed = float.TryParse(splittedParameters[1], NumberStyles.Float, CultureInfo.InvariantCulture, out speed);
+                float.TryParse(splittedParameters[1], NumberStyles.Float, CultureInfo.InvariantCulture, out speed);
             }
             else
             {
@@ -1463,7 +1459,7 @@ namespace VELRALIX
             if (splittedParameters.Length == 3) 
             {
                 // A third parameter that is given but unparseable makes the margin 0, not 0.75.
-                bool hasSpeed = float.TryParse(splittedParameters[2], NumberStyles.Float, CultureInfo.InvariantCulture, out margin);
+                float.TryParse(splittedParameters[2], NumberStyles.Float, CultureInfo.InvariantCulture, out margin);
             }
             else
             {
@@ -1513,7 +1509,7 @@ namespace VELRALIX
             float speed;
             if (splittedParameters.Length == 2)
             {
-                bool hasSpeed = float.TryParse(splittedParameters[1], NumberStyles.Float, CultureInfo.InvariantCulture, out speed);
+                float.TryParse(splittedParameters[1], NumberStyles.Float, CultureInfo.InvariantCulture, out speed);
             }
             else
             {
@@ -1559,7 +1555,7 @@ namespace VELRALIX
             float speed;
             if (splittedParameters.Length == 2)
             {
-                bool hasSpeed = float.TryParse(splittedParameters[1], NumberStyles.Float, CultureInfo.InvariantCulture, out speed);
+                float.TryParse(splittedParameters[1], NumberStyles.Float, CultureInfo.InvariantCulture, out speed);
             }
             else
             {
@@ -1597,7 +1593,7 @@ namespace VELRALIX
             }
 
             Room room;
-            var hasRoom = Defaults.ii.Rooms.TryGetValue(splittedParameters[0], out room);
+            Defaults.ii.Rooms.TryGetValue(splittedParameters[0], out room);
 
             if (room != null)
             {
@@ -1631,7 +1627,7 @@ namespace VELRALIX
 
             Room room;
 
-            var hasRoom = Defaults.ii.Rooms.TryGetValue(splittedParameters[0], out room);
+            Defaults.ii.Rooms.TryGetValue(splittedParameters[0], out room);
 
             float fadeSpeed = 0.0f;
             bool hasSpeed = false;
@@ -2397,7 +2393,7 @@ namespace VELRALIX
 
             if (splittedParameters.Length > 2)
             {
-                bool hasxoffset = float.TryParse(splittedParameters[2], NumberStyles.Float, CultureInfo.InvariantCulture, out xoffset);
+                float.TryParse(splittedParameters[2], NumberStyles.Float, CultureInfo.InvariantCulture, out xoffset);
             }
 
 

@@ -227,7 +227,6 @@ namespace VELRALIX
             if (slots[index].item != null)
             {
                 slots[index].slotGameObject.GetComponent<Image>().color = Color.white;
-                Item currentItem = slots[index].item;
                 Player.ii.SelectedInventoryObject = null;
                 GameState.ii.INVENTORY_ITEM_SELECTED = false;
             }

@@ -145,7 +145,6 @@ namespace VELRALIX
         button.SetActive(true);
       }
 
-      Phablet.PrivateMessagesDic PMs = Phablet.ii.Inbox;
       Debug.Log(username);
     }
     #endregion
