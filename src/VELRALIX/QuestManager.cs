@@ -216,16 +216,16 @@ public class QuestManager : BaseBehaviour
         // dereference it, so the file must open with a quest header.
         QuestParser.ParseDataFile(
             questsPath,
-			delegate(string searchTerm) {
-				quest = new Quest(searchTerm);
-                _header = searchTerm;
+			delegate(string header) {
+				quest = new Quest(header);
+                _header = header;
 			}, 
 			delegate(string subheader) {
 				currentSubheader = subheader;
 				// Runs on every subheader. It only sets the container labels.
 				quest.Initialize();
 			}, 
-			delegate(string subheader) {
+			delegate(string comment) {
 			}, 
 			delegate() {
 

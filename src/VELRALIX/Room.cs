@@ -127,12 +127,12 @@ namespace VELRALIX
             if (gameObject.GetComponentInChildren<Grid>() == null)
             {
                 roomName = gameObject.name;
-                GameObject WalkableArea = new GameObject();
-                WalkableArea.transform.parent = transform;
-                WalkableArea.transform.localPosition = Vector3.zero;
-                WalkableArea.name = "Walkable Area";
-                WalkableArea.AddComponent<PolygonCollider2D>();
-                WalkableArea.AddComponent<Grid>();
+                GameObject walkableArea = new GameObject();
+                walkableArea.transform.parent = transform;
+                walkableArea.transform.localPosition = Vector3.zero;
+                walkableArea.name = "Walkable Area";
+                walkableArea.AddComponent<PolygonCollider2D>();
+                walkableArea.AddComponent<Grid>();
             }
 
             #region CosmeticHacks

@@ -109,9 +109,9 @@ public class SaveSystem : MonoBehaviour
             if (entry.GetComponent<InteractiveObject>()) {
                 ent.interactiveObject.isInteractiveObject = true;
 
-                InteractiveObject ineny = entry.GetComponent<InteractiveObject>();
+                InteractiveObject interactiveObject = entry.GetComponent<InteractiveObject>();
 
-                ent.interactiveObject.State = ineny.State;
+                ent.interactiveObject.State = interactiveObject.State;
             }
 
             saveGameData.SerializedObjects.Add(ent);

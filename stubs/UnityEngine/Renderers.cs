@@ -26,9 +26,9 @@ namespace UnityEngine
 			get
 			{
 				if (sprite == null) return base.bounds;
-				Vector3 s = transform.lossyScale, c = sprite.bounds.center, z = sprite.bounds.size;
+				Vector3 s = transform.lossyScale, c = sprite.bounds.center, size = sprite.bounds.size;
 				return new Bounds(transform.position + new Vector3(c.x * s.x, c.y * s.y, c.z * s.z),
-					new Vector3(System.Math.Abs(z.x * s.x), System.Math.Abs(z.y * s.y), System.Math.Abs(z.z * s.z)));
+					new Vector3(System.Math.Abs(size.x * s.x), System.Math.Abs(size.y * s.y), System.Math.Abs(size.z * s.z)));
 			}
 		}
 	}
