@@ -10,7 +10,7 @@ using Xunit;
 /// </summary>
 public class DataTests
 {
-	const string SettingsFile = "Assets/Resources/Settings/Settings.txt";
+	const string SettingsFile = Paths.ResourcesPath + Paths.SettingsPath;
 
 	[Fact]
 	public void QuestStartsIsListedOnThePhabletAndCompletesWhenTheKeyIsTaken()

@@ -129,7 +129,7 @@ namespace VELRALIX {
     public void Parse()
     {
       // If there's no path specified, set it to default path.
-      if (datalogPath == null || datalogPath == string.Empty) datalogPath = "Assets/Resources/Datalogs.txt";
+      if (datalogPath == null || datalogPath == string.Empty) datalogPath = Paths.ResourcesPath + Paths.DatalogsPath;
 
       // A relative path resolves against the working directory, the project folder in the editor.
       // A missing file returns before the list is cleared, so earlier entries are kept.

@@ -1371,7 +1371,7 @@ namespace VELRALIX
             bool animate = true;
             bool showInventory = false;
 
-            Vector2 v2Margin = new Vector2(0f, 0f);
+            Vector2 v2Margin = Vector2.zero;
 
             if (splittedParameters.Length == 2)
             {

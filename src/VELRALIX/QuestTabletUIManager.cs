@@ -39,7 +39,7 @@ public class QuestTabletUIManager : BaseBehaviour {
         // Parenting keeps the world transform by default, which can alter scale, so scale is reset
         // afterwards.
         go.transform.SetParent(leftButtonPanel.transform);
-        go.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+        go.transform.localScale = Vector3.one;
         go.gameObject.GetComponentInChildren<Text>().text = e.quest.Title;
 		// The new button's text needs the current font settings applied.
 		GameOptions.ii.UpdateFonts();
