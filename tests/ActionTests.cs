@@ -41,7 +41,7 @@ public class ActionTests
 	public void StartEntersTheActiveRoomAndEndsTheOpening()
 	{
 		Harness.Build();
-		// Issue 10.2: the intro is a cutscene: a click neither walks nor opens a popup.
+		// The intro is a cutscene: a click neither walks nor opens a popup.
 		Program.Wait(1);
 		Program.PointAt(new Vector2(3, -4));
 		Program.Click();
@@ -65,7 +65,7 @@ public class ActionTests
 		Harness.Click("Plant");
 		Assert.True(ActionsPopup.ii.IsOpen());
 		Assert.Equal("Plant", ActionsPopup.ii.Title.text);
-		// Issue 11.1: the popup's own close button shows with the object's actions.
+		// The popup's own close button shows with the object's actions.
 		Assert.Equal(new[] { "Examine_idle", "Pick_idle", "Close_idle" },
 			ActionsPopup.ii.buttons.Where(b => b.isActiveAndEnabled && b.image.sprite != null).Select(b => b.image.sprite.name).ToArray());
 		string said = ActionTestsHelp.Do("Plant", "Examine");
@@ -74,7 +74,7 @@ public class ActionTests
 		Assert.Contains(said, Defaults.ii.ExamineDefaults);
 	}
 
-	/// <summary>Issue 7.5: the text is said, and each linear kind advances its own way.</summary>
+	/// <summary>The text is said, and each linear kind advances its own way.</summary>
 	[Theory]
 	[InlineData(Examinable.examineType.LinearText, "A|B|A")]
 	[InlineData(Examinable.examineType.LinearThenLastText, "A|B|B")]
@@ -105,11 +105,11 @@ public class ActionTests
 		ActionTestsHelp.Do(container, "Examine");
 		Program.Wait(3f);
 		Assert.True(GameState.ii.CLOSE_UP || GameState.ii.EXAMINE_ZOOM);
-		// Issue 10.1: the action's cutscene shows the zoom through the cutscene camera.
+		// The action's cutscene shows the zoom through the cutscene camera.
 		Assert.True(CutsceneCamera.ii.cam.enabled);
 		Assert.Equal(text, ActionTestsHelp.Do(child, "Examine"));
 		ActionTestsHelp.Skip();
-		// Issue 18.6: a dialogue inside leaves the camera to the action that shows it.
+		// A dialogue inside leaves the camera to the action that shows it.
 		Program.RunScript("<StartDialogue(Dialogue)>");
 		Program.Wait(4f);
 		Program.Button("Bye.");
@@ -161,7 +161,7 @@ public class ActionTests
 		Assert.Equal("The cabinet is locked.", ActionTestsHelp.Said);
 		ActionTestsHelp.Skip();
 		Assert.Equal(OpenableStates.Locked, cabinet.OpenableState);
-		// Issue 7.6: unlocking runs the after-unlocking events.
+		// Unlocking runs the after-unlocking events.
 		cabinet.afterUnlockingEvents.Add(new Script { useFile = false, scriptText = "Click." });
 		Program.RunScript("<Unlock(Cabinet)>");
 		Program.Wait(0.3f);
@@ -183,7 +183,7 @@ public class ActionTests
 	{
 		Harness.Start();
 		Item key = Scene.Get<Item>("Key");
-		// Issue 11.2: the player walks to the key before taking it.
+		// The player walks to the key before taking it.
 		Vector2 spot = key.GetComponent<InteractiveObject>().SweetSpot;
 		ActionTestsHelp.Do("Key", "Take");
 		Program.Wait(0.5f);
@@ -194,12 +194,12 @@ public class ActionTests
 		Assert.Equal("Key_inventory", Scene.Get<UnityEngine.UI.Image>("Slot0Item").sprite.name);
 		Assert.True(key.Taken);
 		Assert.Equal(Scene.Find("TemporalTrash").transform.position, key.transform.position);
-		// Issue 18.7: an item in the inventory can be combined, and no longer taken.
+		// An item in the inventory can be combined, and no longer taken.
 		InteractiveObject keyObject = key.GetComponent<InteractiveObject>();
 		keyObject.FindModules();
 		Assert.Contains(ActorActions.Combine, keyObject.allowedActions);
 		Assert.DoesNotContain(ActorActions.Take, keyObject.allowedActions);
-		// Issue 14: examining the item while "A key!" is said runs inside the take's cutscene.
+		// Examining the item while "A key!" is said runs inside the take's cutscene.
 		Scene.Get<UnityEngine.UI.Button>("Slot0").onClick.Invoke();
 		Scene.Get<UnityEngine.UI.Button>("Slot0Examine").onClick.Invoke();
 		Program.Wait(6);
@@ -268,14 +268,14 @@ public class ActionTests
 		Assert.Null(Player.ii.SelectedInventoryObject);
 	}
 
-	/// <summary>Issue 7.4: the opened door that is an exit offers Exit; taking it fades to the other room.</summary>
+	/// <summary>The opened door that is an exit offers Exit; taking it fades to the other room.</summary>
 	[Fact]
 	public void OpenedDoorOffersExitToTheOtherRoom()
 	{
 		Harness.Start();
 		Program.RunScript("<Unlock(Door)>");
 		Program.Wait(0.5f);
-		// Issue 11.1: the closed door's popup holds only its close button, which gives the game back.
+		// The closed door's popup holds only its close button, which gives the game back.
 		Harness.Click("Door");
 		Program.Button("Close");
 		Assert.False(ActionsPopup.ii.IsOpen());
@@ -286,7 +286,7 @@ public class ActionTests
 		Program.Wait(0.5f);
 		Assert.Equal(OpenableStates.Open, Scene.Get<Openable>("Door").OpenableState);
 		Controls.ii.inputType = InputType.KeyboardAndMouse;
-		// Issue 11.2: from across the room the player walks to the door's sweet spot, then the fade begins.
+		// From across the room the player walks to the door's sweet spot, then the fade begins.
 		Player.ii.transform.position = new Vector3(-4f, -4f, 0);
 		Harness.Click("Door");
 		Program.Button("Exit");
@@ -339,7 +339,7 @@ public class ActionTests
 		Program.Wait(1.2f);
 		Assert.Equal("REST", mouth.currentState);
 		Assert.False(Player.ii.TALKING);
-		// Issue 10.4: a click skips a voiced line too; the player doesn't walk.
+		// A click skips a voiced line too; the player doesn't walk.
 		Program.RunScript("[#intro01]::Player:: Again.");
 		Program.Wait(0.3f);
 		Program.PointAt(new Vector2(-3, -4));
@@ -350,7 +350,7 @@ public class ActionTests
 		Assert.Equal("REST", mouth.currentState);
 		Assert.Equal(-6f, Player.ii.transform.position.x);
 
-		// Issue 18.2, 14, 20, 25: a tag after the speech ID, a comma-decimal culture, a time past
+		// A tag after the speech ID, a comma-decimal culture, a time past
 		// the clip and a final newline.
 		CultureInfo culture = CultureInfo.CurrentCulture;
 		CultureInfo.CurrentCulture = new CultureInfo("de-DE");

@@ -59,7 +59,7 @@ public class DataTests
 		Assert.False(reader.canvas.enabled);
 	}
 
-	/// <summary>Issue 11.3: at start the sliders show the saved settings and apply them; the slider
+	/// <summary>At start the sliders show the saved settings and apply them; the slider
 	/// stores an int, closing the phablet saves it and the next start hides the subtitles.</summary>
 	[Fact]
 	public void SettingsAreShownAndAppliedAtStartAndSavedOnClosingThePhablet()

@@ -72,7 +72,7 @@ public class SceneTests
 		Program.Button("Janitor");
 		string[] shown = Scene.Find("PMMessages").GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
 		Assert.Equal(new[] { "I locked the office door. It opens once you have picked three objects." }, shown);
-		// Issue 18.19: a message for the user shown is listed at once.
+		// A message for the user shown is listed at once.
 		Program.Inspector("ReceivePM", new[] { "MAIL002", "DEFAULT" });
 		Program.Wait(1);
 		Assert.Equal(2, Scene.Find("PMMessages").GetComponentsInChildren<Text>().Length);
@@ -144,19 +144,19 @@ public class SceneTests
 		Assert.Equal(5, cam.orthographicSize);
 		Assert.False(CutsceneCamera.ii.CutscenesOverlay.enabled);
 
-		// Issue 19.3, 30: a move between coordinates, with Speed left at 0, goes there at once.
+		// A move between coordinates, with Speed left at 0, goes there at once.
 		var move = new CameraMove { specifyCordinates = true, FromV2 = new Vector2(0, 0), ToV2 = new Vector2(1, 0) };
 		Harness.Run(move, 0.5f);
 		Assert.True(move.isDone);
 		Assert.Equal(new Vector3(1, 0, 0), cam.transform.position);
-		// Issue 19.29: the same zoom runs again at its speed.
+		// The same zoom runs again at its speed.
 		var zoom = new ZoomTo(Scene.Get<BaseObject>("Globe"), 50000);
 		Harness.Run(zoom, 1.5f);
 		Script("<Default()>", 0.5f);
 		Harness.Run(zoom, 1.5f);
 		Assert.InRange(Vector2.Distance(cam.transform.position, new Vector2(4, -1.5f)), 0f, 0.01f);
 
-		// Issue 18.10: a close-on in another room enters it as an exit does: its once-only events,
+		// A close-on in another room enters it as an exit does: its once-only events,
 		// its own, then the repeating ones.
 		Room final = Scene.Get<Room>("FinalRoom");
 		final.OnLoadEventsOnce.Add(new VELRALIX.Script { useFile = false, scriptText = "[FindKey.P.Order = once]" });
@@ -174,7 +174,7 @@ public class SceneTests
 		Script("<ScreenMessage(Breaking, news, 1)>", 0.5f);
 		Assert.Equal("Breaking", Scene.Get<Text>("MessageTitle").text);
 		Assert.True(Scene.Get<Text>("MessageTitle").color.a > 0);
-		// Issue 18.11: the camera shakes in x and y only.
+		// The camera shakes in x and y only.
 		Vector3 back = new Vector3(0, 0, -10);
 		cam.position = back;
 		Script("<ScreenShake(3, 0.5, 1)>", 0.3f);
@@ -196,7 +196,7 @@ public class SceneTests
 		Script("<MoveTo(Radio, 2, 0.75, 0.6)>", 3);
 		Assert.InRange(Vector2.Distance(Scene.Find("Radio").transform.position, new Vector2(5, 1)), 0f, 0.41f);
 
-		// Issue 18.18, 19.28: the same move runs a second time; a zoom sets the actor's scale.
+		// The same move runs a second time; a zoom sets the actor's scale.
 		Transform radio = Scene.Find("Radio").transform;
 		var slide = new MoveGameObjectTo { gameObject = radio.gameObject, movementSpeed = 2, endPosition = Scene.Find("Lamp").transform };
 		Harness.Run(slide, 1);

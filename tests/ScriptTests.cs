@@ -53,7 +53,7 @@ public class ScriptTests
 		Assert.False(q.Properties.ContainsKey("Seen"));
 		Assert.Equal(ObjectStates.Hidden, State("Radio"));
 
-		// Issue 18.5, 16: an [else] with no test before it runs; a line runs only when every tag
+		// An [else] with no test before it runs; a line runs only when every tag
 		// passes, and its [else] when one fails.
 		Program.RunScript("[else] <SetState(Lamp, Hidden)>\n[FindKey.F.Seen == 3] [FindKey.F.Seen == 4] <SetState(Globe, Hidden)>\n[else] <SetState(Desk, Hidden)>");
 		Program.Wait(1);
@@ -66,7 +66,7 @@ public class ScriptTests
 	public void ExaminingAnObjectRunsItsObjectEventCutscene()
 	{
 		Harness.Start();
-		// Issue 18.8: another object's events don't run the window's.
+		// Another object's events don't run the window's.
 		Scene.Get<InteractiveObject>("Desk").GenerateEvents = true;
 		ActionTestsHelp.Do("Desk", "Examine");
 		ActionTestsHelp.Skip();
@@ -78,7 +78,7 @@ public class ScriptTests
 		Program.Wait(0.4f);
 		Assert.Equal("Window", Scene.Get<Text>("MessageTitle").text);
 
-		// Issue 18.12, 23: events run together, one group inside another, end with their last event.
+		// Events run together, one group inside another, end with their last event.
 		var inner = new SimultaneousEvents { simultaneousEvents = new List<GameEvent> { new UseExit { targetExit = Scene.Get<Exit>("Door") } } };
 		var outer = new SimultaneousEvents { simultaneousEvents = new List<GameEvent> { inner } };
 		Harness.Run(outer, 10);
@@ -128,7 +128,7 @@ public class ScriptTests
 		Assert.Equal(saved, player.position);
 		Assert.Equal(ObjectStates.Interactive, State("Radio"));
 		Assert.Same(Scene.Get<Room>("InterviewRoom"), RoomManager.ii.ActiveRoom);
-		// Issue 11.4: the player is put back in its own state, not made a hotspot.
+		// The player is put back in its own state, not made a hotspot.
 		Program.Point("Player");
 		Program.Frame();
 		Assert.Equal("", HotSpotsGUI.ii.HotspotText);

@@ -37,7 +37,7 @@ public class WalkTests
 	public void KeysWalkUntilTheWallAndOntoAnObject()
 	{
 		Harness.Start();
-		// Issue 10.3: in the default KeyboardAndMouse mode the arrows don't walk.
+		// In the default KeyboardAndMouse mode the arrows don't walk.
 		Program.Key("left", 1f);
 		Assert.Equal(-6f, Pos.x);
 		Controls.ii.inputType = InputType.Keyboard;
