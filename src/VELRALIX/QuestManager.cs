@@ -185,7 +185,7 @@ public class QuestManager : BaseBehaviour
     {
         if (questsPath == null || questsPath == string.Empty)
         {
-            questsPath = "Assets/Resources/Quests.txt";
+            questsPath = Paths.ResourcesPath + Paths.QuestsPath;
         }
 
         // A missing file leaves the current questList untouched, because Clear runs only after
