@@ -429,18 +429,18 @@ namespace VELRALIX
 
                     if (_quest != null)
                     {
-                        int fVar;
-                        int.TryParse(_quest.GetDataContainer(property)[var].ToString(), out fVar);
+                        int iVar;
+                        int.TryParse(_quest.GetDataContainer(property)[var].ToString(), out iVar);
 
-                        Debug.Log(fVar + " ??? " + _quest.GetDataContainer(property)[var].ToString());
+                        Debug.Log(iVar + " ??? " + _quest.GetDataContainer(property)[var].ToString());
 
-                        int fValue;
-                        int.TryParse(value, out fValue);
+                        int iVal;
+                        int.TryParse(value, out iVal);
 
-                        comparisonOutcome = fVar.ToString();
+                        comparisonOutcome = iVar.ToString();
 
-                        if (comparison == ">" && fVar > fValue) executeQuestCondition = true;
-                        if (comparison == "<" && fVar < fValue) executeQuestCondition = true;
+                        if (comparison == ">" && iVar > iVal) executeQuestCondition = true;
+                        if (comparison == "<" && iVar < iVal) executeQuestCondition = true;
                     }
                     else
                     {
